@@ -33,7 +33,7 @@ public class PowerUp : MonoBehaviour
             PlayerController player = col.gameObject.GetComponent<PlayerController>();
             switch (Type)
             {
-                case PowerUpType.Jet:
+                case PowerUpType.JetPack:
 
                     // Turning flight on counts a daily quest; turning it off unlocks the
                     // achievement.

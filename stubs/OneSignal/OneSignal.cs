@@ -1,0 +1,19 @@
+// Stand-in for the OneSignal push notification SDK's OneSignal class: only the two types that
+// the game's OneSignalPlatform interface names.
+using System.Collections.Generic;
+
+public class OneSignal
+{
+	public enum LOG_LEVEL
+	{
+		NONE,
+		FATAL,
+		ERROR,
+		WARN,
+		INFO,
+		DEBUG,
+		VERBOSE
+	}
+
+	public delegate void NotificationReceived(string message, Dictionary<string, object> additionalData, bool isActive);
+}
