@@ -551,6 +551,10 @@ namespace UnityEngine
 				return map.TryGetValue(value, out mapped) ? mapped : value;
 			}
 			Type type = value.GetType();
+			if (value is Array && ((Array)value).Rank > 1)
+			{
+				return ((Array)value).Clone();
+			}
 			if (value is Array)
 			{
 				Array array = (Array)value;

@@ -57,6 +57,11 @@ namespace UnityEngine
 			Vector3 c = camera.transform.position;
 			foreach (GameObject go in Engine.SceneObjects())
 			{
+				// An object is first drawn once its scripts have started.
+				if (go.components.Exists(b => b.live && !b.started && b is MonoBehaviour))
+				{
+					continue;
+				}
 				foreach (Renderer r in go.GetComponents<Renderer>())
 				{
 					Vector3 p = r.transform.position;

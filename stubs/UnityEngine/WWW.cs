@@ -83,7 +83,7 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				errorText = e.InnerException != null ? e.Message + " (" + e.InnerException.Message + ")" : e.Message;
+				errorText = e.Message;
 			}
 			finally
 			{
