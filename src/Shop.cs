@@ -248,7 +248,7 @@ public class Shop : MonoBehaviour
     public void CloseWindow()
     {
         // The window is deactivated by CloseWindow_internal when the shrink tween completes.
-        iTween.ScaleTo(currentWindow, iTween.Hash("scale", new Vector3(0, 0, 0), "time", 0.2f, "easetype", iTween.EaseType.easeInCubic, "oncomletetarget", instance.gameObject, "oncomplete", "CloseWindow_internal"));
+        iTween.ScaleTo(currentWindow, iTween.Hash("scale", new Vector3(0, 0, 0), "time", 0.2f, "easetype", iTween.EaseType.easeInCubic, "oncompletetarget", instance.gameObject, "oncomplete", "CloseWindow_internal"));
         CoinsFX.gameObject.SetActive(false);
         iTween.ColorTo(instance.gameObject, iTween.Hash("a", 0f, "time", 0.6f, "includechildren", false));
         instance.GetComponent<BoxCollider2D>().enabled = false;
