@@ -55,7 +55,7 @@ public class Grid : MonoBehaviour {
             // start of each four-beat bar.
             int beat = 2;
             // Step is distance per beat: speed 14 at 140 bpm gives 14 / (140 / 60) = 6 units.
-            for (float i = Offset.x; i <= Offset.y + Distance * (X - 1); i += speed / (bpm / 60))
+            for (float i = Offset.x; i <= Offset.x + Distance * (X - 1); i += speed / (bpm / 60))
             {
                 beat++;
                 if (beat > 3)

@@ -31,6 +31,7 @@ namespace Tests
 			SPShareUtility.ShareCount = 0;
 			LocalizationText.IsInit = false;
 			LocalizationText._content.Clear();
+			LocalizationText._language = LanguagesList.US;
 		}
 
 		/// <summary>The menu, with its first frame run.</summary>
