@@ -25,7 +25,9 @@ namespace Example
 			manager.DarkBackground = Sprite("DarkBackground", g).gameObject;
 			manager.DarkBackground.SetActive(false);
 
-			GameObject levelsRoot = Obj("SelectLevel", null, 20, 0);
+			// The level map is a screen of its own, more than 30 units from the menu's buttons, so
+			// only the screen the camera shows takes the controller's input.
+			GameObject levelsRoot = Obj("SelectLevel", null, 40, 0);
 			Levels levels = Add<Levels>(levelsRoot);
 			levels.CurrentZone = Zones.Hell;
 			levels.temporarySaver = Prefabs.Saver;
@@ -51,7 +53,14 @@ namespace Example
 			}
 			Text("ZoneTitle", levels.HellButtons.transform, "HELL", 0, 5);
 			Sprite("ZoneFrame", levels.HellButtons.transform);
-			Controller(levels.HellButtons, null, levelButtons.ToArray());
+			// Two controller rows as laid out: row 0 the bottom one (levels 6-10), row 1 the top one,
+			// selected first.
+			levels.HellButtons.SetActive(false);
+			tvOSController map = Add<tvOSController>(levels.HellButtons);
+			map.Layers.Add(new Row { Items = levelButtons.GetRange(5, 5) });
+			map.Layers.Add(new Row { Items = levelButtons.GetRange(0, 5) });
+			map.defaultSelectedLayer = 1;
+			levels.HellButtons.SetActive(true);
 			manager.levels = levels.HellButtons;
 
 			GameObject unlock = Obj("UnlockLevelWindow", g, 0, 0, false);
@@ -63,7 +72,7 @@ namespace Example
 
 			GameObject doubled = Obj("DoubleRewardWindow", g, 0, 0, false);
 			Text("DoubleRewardText", doubled.transform, "Your reward is doubled!");
-			Button("DoubleRewardOkButton", doubled.transform, gui, "CloseDoubleRewardWindow", 0, -2);
+			Controller(doubled, null, Button("DoubleRewardOkButton", doubled.transform, gui, "CloseDoubleRewardWindow", 0, -2));
 			manager.DoubleRewardWindow = doubled;
 
 			GameObject loadingRoot = Obj("LoadingScreen");

@@ -151,12 +151,12 @@ public class DailyQuest : MonoBehaviour
 		{
 			return;
 		}
+		instance.infoBar.SetActive(true);
 		tk2dTextMesh text = instance.infoBar.GetComponentInChildren<tk2dTextMesh>();
 		if (text != null)
 		{
 			text.text = LocalizationText.GetText("dailyQuestCompleted", "Daily quest completed!") + "\n" + QuestText(index);
 		}
-		instance.infoBar.SetActive(true);
 		instance.CancelInvoke();
 		instance.Invoke("HideInfoBar", InfoBarTime);
 	}
