@@ -208,13 +208,16 @@ namespace Example
 		/// <summary>The screen effects the music events and the beats drive.</summary>
 		static void Effects(Transform rig)
 		{
-			GameObject white = Sprite("WhiteScreen", rig).gameObject;
-			Add<WhiteScreenEffect>(white);
+			// The flash overlays are see-through until an effect lights them.
+			tk2dSprite white = Sprite("WhiteScreen", rig);
+			white.color = new Color(1, 1, 1, 0);
+			Add<WhiteScreenEffect>(white.gameObject);
 			GameObject shake = Obj("ScreenShake", rig);
 			Add<Animation>(shake);
 			Add<ScreenShakeEffect>(shake);
-			GameObject fx = Sprite("FullScreenColorFX", rig).gameObject;
-			Add<FullScreenColorFX>(fx).anim = Add<Animation>(fx);
+			tk2dSprite fx = Sprite("FullScreenColorFX", rig);
+			fx.color = new Color(1, 1, 1, 0);
+			Add<FullScreenColorFX>(fx.gameObject).anim = Add<Animation>(fx.gameObject);
 
 			GameObject lines = Obj("BeatLines", rig);
 			BeatLinesAnimation beatLines = Add<BeatLinesAnimation>(lines);
@@ -276,7 +279,10 @@ namespace Example
 			Add<AudioProcessor>(equalizer).samples = new float[1024];
 
 			GameObject particles = Obj("BeatParticles", t);
-			Add<ParticleSystem>(particles).loop = true;
+			// Plays on awake, as the scene's particle system does.
+			ParticleSystem dust = Add<ParticleSystem>(particles);
+			dust.loop = true;
+			dust.Play();
 			Add<Beat>(particles);
 
 			Material tiles = new Material();
