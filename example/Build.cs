@@ -70,6 +70,20 @@ namespace Example
 			return controller;
 		}
 
+		/// <summary>The daily quests: three lines in a window with its close button, and the completed bar.</summary>
+		public static DailyQuest DailyQuests(Transform parent)
+		{
+			DailyQuest quests = Add<DailyQuest>(Obj("DailyQuests", parent));
+			Transform t = quests.transform;
+			quests.window = Obj("DailyQuestsWindow", t, 0, 0, false);
+			Transform w = quests.window.transform;
+			quests.questTexts = new[] { Text("Quest1", w), Text("Quest2", w), Text("Quest3", w) };
+			Button("CloseQuestsButton", w, quests.gameObject, "HideDailyQuestsWindow", 0, -3);
+			quests.infoBar = Obj("QuestInfoBar", t, 0, 6, false);
+			Text("QuestInfoText", quests.infoBar.transform);
+			return quests;
+		}
+
 		/// <summary>An audio clip of a steady beat: a decaying low thump on every beat, quiet in between.</summary>
 		public static AudioClip Beat(string name, float seconds, float bpm)
 		{

@@ -82,14 +82,7 @@ namespace Example
 			progressBar.procentText = Text("Percent", bar.transform, "0%");
 			manager.ProgressBar = bar;
 
-			GameObject quests = Obj("DailyQuests", g);
-			DailyQuest dailyQuest = Add<DailyQuest>(quests);
-			dailyQuest.window = Obj("DailyQuestsWindow", quests.transform, 0, 0, false);
-			dailyQuest.questTexts = new[] { Text("Quest1", dailyQuest.window.transform), Text("Quest2", dailyQuest.window.transform), Text("Quest3", dailyQuest.window.transform) };
-			Button("CloseQuestsButton", dailyQuest.window.transform, quests, "HideDailyQuestsWindow", 0, -3);
-			dailyQuest.infoBar = Obj("QuestInfoBar", quests.transform, 0, 6, false);
-			Text("QuestInfoText", dailyQuest.infoBar.transform);
-			manager.dailyQuest = dailyQuest;
+			manager.dailyQuest = DailyQuests(g);
 
 			manager.GameOverWindow = GameOverWindow("GameOverWindow", gui, progressBar);
 			manager.GameOverWindow_wo_ads = GameOverWindow("GameOverWindow_wo_ads", gui, progressBar);

@@ -91,13 +91,7 @@ namespace Example
 			GameObject credits = Obj("CreditsWindow", g, 0, 0, false);
 			BuildCredits(credits);
 
-			GameObject quests = Obj("DailyQuests", g);
-			DailyQuest dailyQuest = Add<DailyQuest>(quests);
-			dailyQuest.window = Obj("DailyQuestsWindow", quests.transform, 0, 0, false);
-			dailyQuest.questTexts = new[] { Text("Quest1", dailyQuest.window.transform), Text("Quest2", dailyQuest.window.transform), Text("Quest3", dailyQuest.window.transform) };
-			Button("CloseQuestsButton", dailyQuest.window.transform, quests, "HideDailyQuestsWindow", 0, -3);
-			dailyQuest.infoBar = Obj("QuestInfoBar", quests.transform, 0, 6, false);
-			Text("QuestInfoText", dailyQuest.infoBar.transform);
+			DailyQuests(g);
 
 			Opener opener = Add<Opener>(Obj("Openers", g));
 			Opener customize = Add<Opener>(Obj("CustomizeOpener", g));

@@ -1,24 +1,14 @@
-// Stand-in for 2D Toolkit's tk2dButton: the pressed look of a button, pressed and released by the
-// controller navigation and by the button handlers.
+// Stand-in for 2D Toolkit's tk2dButton: pressed and released by the controller navigation and by
+// the button handlers. The pressed look is drawing, which the stand-ins do not rebuild.
 using UnityEngine;
 
 public class tk2dButton : MonoBehaviour
 {
-	/// True between PressButton and UnPressButton.
-	public bool IsPressed
-	{
-		get { return isPressed; }
-	}
-
-	private bool isPressed;
-
 	public void PressButton()
 	{
-		isPressed = true;
 	}
 
 	public void UnPressButton()
 	{
-		isPressed = false;
 	}
 }

@@ -29,17 +29,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		get { return currentFrame; }
 	}
 
-	/// True from Play until a Once clip ends (also while paused).
-	public bool Playing
-	{
-		get { return playing; }
-	}
-
-	public bool Paused
-	{
-		get { return paused; }
-	}
-
 	private tk2dSpriteAnimationClip DefaultClip
 	{
 		get { return Library != null && Library.Count > 0 ? Library[0] : null; }
