@@ -52,7 +52,7 @@ namespace Example
 		{
 			GameManager manager = Add<GameManager>(Obj("GameManager"));
 			string[] names = { "FirstLevel", "SecondLevel", "ThirdLevel", "FourthLevel", "FifthLevel", "Lava", "Saws", "Thorns", "360Degrees", "JetpackMaster", "SkateboardMaster", "Sharing", "TheTeam", "EveryoneIsHere" };
-			manager.achievements = Array.ConvertAll(names, n => new GameManager.Achievement { name = n, GooglePlayId = "achievement_" + n.ToLowerInvariant(), AppStoreId = "beatrush." + n });
+			manager.achievements = Array.ConvertAll(names, n => new GameManager.Achievement { name = n, GooglePlayId = "achievement_" + n.ToLowerInvariant(), AppStoreId = "com.example." + n });
 			return manager.gameObject;
 		}
 

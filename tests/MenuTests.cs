@@ -223,7 +223,7 @@ namespace Tests
 				Assert.Equal(i <= 10, PlayerPrefsSerializer.Load<bool>("FemaleCharacter_" + i));
 			}
 			Assert.Contains(SA_Singleton<GooglePlayManager>.Instance.Achievements, a => a.Id == "achievement_everyoneishere");
-			Assert.Contains("Transaction beatrush.remove_ads 1.99 USD", UnityEngine.Analytics.Analytics.Events);
+			Assert.Contains("Transaction com.example.remove_ads 1.99 USD", UnityEngine.Analytics.Analytics.Events);
 
 			// On a new install the owned products come back with Restore.
 			PlayerPrefs.DeleteAll();
@@ -327,7 +327,7 @@ namespace Tests
 			EngineHost.Step();
 
 			Assert.Equal(1, SPShareUtility.ShareCount);
-			Assert.Equal("Beat Rush", SPShareUtility.LastCaption);
+			Assert.False(string.IsNullOrEmpty(SPShareUtility.LastCaption));
 			Assert.Equal(1920, SPShareUtility.LastImage.width);
 			Assert.Equal(1080, SPShareUtility.LastImage.height);
 			// No bonus in the menu.

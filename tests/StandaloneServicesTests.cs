@@ -129,7 +129,7 @@ namespace Tests
 
 			Analytics.ShopCoinsBuy(1000);
 			Analytics.ShopCoinsBuy(200);
-			Assert.Equal(new[] { "Transaction beatrush.add_1k_coins 0.99 USD" }, UnityEngine.Analytics.Analytics.Events.Where(e => e.StartsWith("Transaction")));
+			Assert.Equal(new[] { "Transaction com.example.add_1k_coins 0.99 USD" }, UnityEngine.Analytics.Analytics.Events.Where(e => e.StartsWith("Transaction")));
 			Assert.Equal(3, Flurry.Events.Count);
 			NoErrors();
 		}
@@ -140,27 +140,27 @@ namespace Tests
 			DalrerelStoreKit store = DalrerelStoreKit.shared;
 			ProductIAP[] loaded = null;
 			string[] restored = null;
-			store.LoadProducts(new[] { "beatrush.add_1k_coins" }, products => loaded = products);
+			store.LoadProducts(new[] { "com.example.add_1k_coins" }, products => loaded = products);
 			store.Restore(products => restored = products);
 			Assert.Empty(loaded);
 			Assert.Empty(restored);
 
-			ProductIAP product = new ProductIAP(new JSONObject("{\"localizedDescription\":\"1000 coins\",\"localizedTitle\":\"Coins\",\"price\":0.99,\"productIdentifier\":\"beatrush.add_1k_coins\",\"downloadable\":false,\"downloadContentLengths\":0,\"downloadContentVersion\":0,\"priceLocalized\":\"$0.99\",\"priceLanguageCode\":\"en\",\"priceCountryCode\":\"US\",\"priceCurrencySymbol\":\"$\",\"priceCurrencyCode\":\"USD\"}"));
+			ProductIAP product = new ProductIAP(new JSONObject("{\"localizedDescription\":\"1000 coins\",\"localizedTitle\":\"Coins\",\"price\":0.99,\"productIdentifier\":\"com.example.add_1k_coins\",\"downloadable\":false,\"downloadContentLengths\":0,\"downloadContentVersion\":0,\"priceLocalized\":\"$0.99\",\"priceLanguageCode\":\"en\",\"priceCountryCode\":\"US\",\"priceCurrencySymbol\":\"$\",\"priceCurrencyCode\":\"USD\"}"));
 			bool? bought = null;
 			string boughtId = "";
 			store.Buy(product, (success, id) => { bought = success; boughtId = id; });
 			Assert.False(bought);
-			Assert.Equal("beatrush.add_1k_coins", boughtId);
+			Assert.Equal("com.example.add_1k_coins", boughtId);
 			store.Buy(null, (success, id) => { bought = success; boughtId = id; });
 			Assert.Null(boughtId);
-			Assert.False(store.CanBuy("beatrush.add_1k_coins"));
+			Assert.False(store.CanBuy("com.example.add_1k_coins"));
 			NoErrors();
 		}
 
 		[Fact]
 		public void J24_PurchaseSignatureIsChecked()
 		{
-			string purchase = "{\"orderId\":\"GPA.1234\",\"productId\":\"beatrush.add_1k_coins\",\"purchaseState\":0}";
+			string purchase = "{\"orderId\":\"GPA.1234\",\"productId\":\"com.example.add_1k_coins\",\"purchaseState\":0}";
 			using (RSA key = RSA.Create(2048))
 			using (RSA otherKey = RSA.Create(2048))
 			{

@@ -30,7 +30,7 @@ public static class Store
 	/// The store's product id.
 	public static string GetSKU(SKU sku)
 	{
-		return "beatrush." + sku;
+		return "com.example." + sku;
 	}
 
 	/// The price as shown to the player, e.g. "$0.99".
