@@ -109,10 +109,12 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				if (!body.isKinematic)
+				// A kinematic body is moved only by the scripts.
+				if (body.isKinematic)
 				{
-					body.velocity.y += -9.81f * body.gravityScale * dt;
+					continue;
 				}
+				body.velocity.y += -9.81f * body.gravityScale * dt;
 				List<Collider2D> own = colliders.FindAll(c => c.Body == body && !c.isTrigger);
 				Move(body, own, colliders, new Vector2(body.velocity.x * dt, 0));
 				Move(body, own, colliders, new Vector2(0, body.velocity.y * dt));
@@ -125,10 +127,6 @@ namespace UnityEngine
 		{
 			Transform t = body.transform;
 			t.position += (Vector3)delta;
-			if (body.isKinematic)
-			{
-				return;
-			}
 			foreach (Collider2D mine in own)
 			{
 				foreach (Collider2D other in colliders)
