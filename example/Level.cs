@@ -36,7 +36,9 @@ namespace Example
 			GameObject gui = Obj("GUI", rig.transform, 0, 100);
 			gui.tag = "GUI";
 			GameGUIManager manager = Add<GameGUIManager>(gui);
-			Gui(manager, gui.transform);
+			GameObject social = Obj("SocialManager");
+			Add<SocialManager>(social);
+			Gui(manager, gui.transform, social);
 			GameObject coins = Obj("CoinsCounter", gui.transform, 8, 6);
 			Add<MeshRenderer>(coins);
 			Add<tk2dSprite>(coins);
@@ -54,10 +56,9 @@ namespace Example
 			UnlockingCharacters unlocking = Add<UnlockingCharacters>(Obj("UnlockingCharacters", gui.transform));
 			unlocking.infobar = Obj("CharacterInfoBar", unlocking.transform, 0, 10);
 			Text("CharacterInfoText", unlocking.infobar.transform, "New character unlocked!");
-			Add<SocialManager>(Obj("SocialManager"));
 		}
 
-		static void Gui(GameGUIManager manager, Transform g)
+		static void Gui(GameGUIManager manager, Transform g, GameObject social)
 		{
 			GameObject gui = g.gameObject;
 			manager.temporarySaver = Prefabs.Saver;
@@ -86,7 +87,7 @@ namespace Example
 
 			manager.GameOverWindow = GameOverWindow("GameOverWindow", gui, progressBar);
 			manager.GameOverWindow_wo_ads = GameOverWindow("GameOverWindow_wo_ads", gui, progressBar);
-			manager.FinishWindow = FinishWindow(gui);
+			manager.FinishWindow = FinishWindow(gui, social);
 
 			GameObject pause = Obj("PauseWindow", g, 0, 0, false);
 			PauseMenu pauseMenu = Add<PauseMenu>(pause);
@@ -140,7 +141,7 @@ namespace Example
 			return go;
 		}
 
-		static GameObject FinishWindow(GameObject gui)
+		static GameObject FinishWindow(GameObject gui, GameObject social)
 		{
 			GameObject go = Obj("FinishWindow", gui.transform, 0, 0, false);
 			Add<MeshRenderer>(go);
@@ -157,7 +158,7 @@ namespace Example
 			finish.RestartButton = Button("FinishRestartButton", p, go, "RestartLevel", -3, -2).gameObject;
 			finish.MenuButton = Button("FinishMenuButton", p, go, "ExitToMenu", 3, -2).gameObject;
 			finish.NextButton = Button("NextButton", p, go, "OpenNextLevel", 0, -2).gameObject;
-			finish.SharingButton = Button("FinishShareButton", p, GameObject.Find("SocialManager") ?? gui, "Sharing_internal", 0, -4).gameObject;
+			finish.SharingButton = Button("FinishShareButton", p, social, "Sharing_internal", 0, -4).gameObject;
 			finish.PauseButton = gui.GetComponent<GameGUIManager>().PauseButton;
 			return go;
 		}

@@ -223,6 +223,31 @@ namespace Tests
 			NoErrors();
 		}
 
+		/// <summary>The first share at the finish adds a tenth of the run's coins, shows the bonus and unlocks the achievement; a second adds nothing.</summary>
+		[Fact]
+		public void ShareAtTheFinishAddsATenthOfTheRunsCoinsOnce()
+		{
+			OpenLevel(1, 20);
+			EngineHost.Tap();
+			EngineHost.Run(3);
+			EngineHost.Tap();
+			RunTo(65);
+			EngineHost.Run(0.5f);
+
+			Click("FinishShareButton");
+			EngineHost.Step();
+			Assert.Equal(27, PlayerPrefsSerializer.Load<int>("Coins"));
+			Assert.True(Shown("ExtraCoinsWindow"));
+			Assert.Equal("YOU GOT 1 EXTRA COINS!", Text("ExtraCoinsText"));
+			Assert.True(Unlocked("sharing"));
+
+			Click("FinishShareButton");
+			EngineHost.Step();
+			Assert.Equal(2, SPShareUtility.ShareCount);
+			Assert.Equal(27, PlayerPrefsSerializer.Load<int>("Coins"));
+			NoErrors();
+		}
+
 		/// <summary>Stars from attempts (up to 5: 3, up to 10: 2, more: 1); the best saved count is kept.</summary>
 		[Theory]
 		[InlineData(5, 0, 3, 3)]
