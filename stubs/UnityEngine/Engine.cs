@@ -39,11 +39,6 @@ namespace UnityEngine
 			return byName.TryGetValue(name, out found) ? found : null;
 		}
 
-		public static bool Has(Component c, string name)
-		{
-			return Find(c.GetType(), name) != null;
-		}
-
 		/// <summary>Calls the overload whose one parameter fits value, else the parameterless one.</summary>
 		public static bool Send(Component c, string name, object value)
 		{
