@@ -10,40 +10,12 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
+	/// The curves the game names, and iTween's default easeOutExpo.
 	public enum EaseType
 	{
-		easeInQuad,
-		easeOutQuad,
-		easeInOutQuad,
 		easeInCubic,
-		easeOutCubic,
-		easeInOutCubic,
-		easeInQuart,
-		easeOutQuart,
-		easeInOutQuart,
-		easeInQuint,
-		easeOutQuint,
-		easeInOutQuint,
-		easeInSine,
-		easeOutSine,
-		easeInOutSine,
-		easeInExpo,
 		easeOutExpo,
-		easeInOutExpo,
-		easeInCirc,
-		easeOutCirc,
-		easeInOutCirc,
-		linear,
-		spring,
-		easeInBounce,
-		easeOutBounce,
-		easeInOutBounce,
-		easeInBack,
-		easeOutBack,
-		easeInOutBack,
-		easeInElastic,
-		easeOutElastic,
-		easeInOutElastic
+		easeOutBounce
 	}
 
 	/// What the tween changes: "move", "scale", "color", "value" or "shake".
@@ -651,87 +623,17 @@ public class iTween : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Robert Penner's easing curves (and iTween's spring): progress at t (0..1), from 0 to 1.
+	/// The easing curve: progress at t (0..1), from 0 to 1.
 	/// </summary>
 	private static float Ease(EaseType ease, float t)
 	{
 		double x = t;
-		double result;
 		switch (ease)
 		{
-			case EaseType.linear: result = x; break;
-			case EaseType.easeInQuad: result = In(x, 2); break;
-			case EaseType.easeOutQuad: result = Out(x, 2); break;
-			case EaseType.easeInOutQuad: result = InOut(x, 2); break;
-			case EaseType.easeInCubic: result = In(x, 3); break;
-			case EaseType.easeOutCubic: result = Out(x, 3); break;
-			case EaseType.easeInOutCubic: result = InOut(x, 3); break;
-			case EaseType.easeInQuart: result = In(x, 4); break;
-			case EaseType.easeOutQuart: result = Out(x, 4); break;
-			case EaseType.easeInOutQuart: result = InOut(x, 4); break;
-			case EaseType.easeInQuint: result = In(x, 5); break;
-			case EaseType.easeOutQuint: result = Out(x, 5); break;
-			case EaseType.easeInOutQuint: result = InOut(x, 5); break;
-			case EaseType.easeInSine: result = 1 - Math.Cos(x * Math.PI / 2); break;
-			case EaseType.easeOutSine: result = Math.Sin(x * Math.PI / 2); break;
-			case EaseType.easeInOutSine: result = -0.5 * (Math.Cos(Math.PI * x) - 1); break;
-			case EaseType.easeInExpo: result = x <= 0 ? 0 : Math.Pow(2, 10 * (x - 1)); break;
-			case EaseType.easeOutExpo: result = x >= 1 ? 1 : 1 - Math.Pow(2, -10 * x); break;
-			case EaseType.easeInOutExpo:
-				result = x <= 0 ? 0 : x >= 1 ? 1 : x < 0.5 ? 0.5 * Math.Pow(2, 20 * x - 10) : 1 - 0.5 * Math.Pow(2, -20 * x + 10);
-				break;
-			case EaseType.easeInCirc: result = 1 - Math.Sqrt(1 - x * x); break;
-			case EaseType.easeOutCirc: result = Math.Sqrt(1 - (x - 1) * (x - 1)); break;
-			case EaseType.easeInOutCirc:
-				result = x < 0.5 ? 0.5 * (1 - Math.Sqrt(1 - 4 * x * x)) : 0.5 * (Math.Sqrt(1 - (2 * x - 2) * (2 * x - 2)) + 1);
-				break;
-			case EaseType.spring:
-				result = (Math.Sin(x * Math.PI * (0.2 + 2.5 * x * x * x)) * Math.Pow(1 - x, 2.2) + x) * (1 + 1.2 * (1 - x));
-				break;
-			case EaseType.easeInBounce: result = 1 - BounceOut(1 - x); break;
-			case EaseType.easeOutBounce: result = BounceOut(x); break;
-			case EaseType.easeInOutBounce:
-				result = x < 0.5 ? 0.5 * (1 - BounceOut(1 - 2 * x)) : 0.5 * BounceOut(2 * x - 1) + 0.5;
-				break;
-			case EaseType.easeInBack: result = x * x * (2.70158 * x - 1.70158); break;
-			case EaseType.easeOutBack: result = 1 + (x - 1) * (x - 1) * (2.70158 * (x - 1) + 1.70158); break;
-			case EaseType.easeInOutBack:
-				{
-					double s = 1.70158 * 1.525;
-					result = x < 0.5
-						? 0.5 * (4 * x * x * ((s + 1) * 2 * x - s))
-						: 0.5 * ((2 * x - 2) * (2 * x - 2) * ((s + 1) * (2 * x - 2) + s) + 2);
-					break;
-				}
-			case EaseType.easeInElastic:
-				result = x <= 0 ? 0 : x >= 1 ? 1 : -Math.Pow(2, 10 * (x - 1)) * Math.Sin((x - 1.075) * 2 * Math.PI / 0.3);
-				break;
-			case EaseType.easeOutElastic:
-				result = x <= 0 ? 0 : x >= 1 ? 1 : Math.Pow(2, -10 * x) * Math.Sin((x - 0.075) * 2 * Math.PI / 0.3) + 1;
-				break;
-			case EaseType.easeInOutElastic:
-				result = x <= 0 ? 0 : x >= 1 ? 1 : x < 0.5
-					? -0.5 * Math.Pow(2, 20 * x - 10) * Math.Sin((20 * x - 11.125) * 2 * Math.PI / 4.5)
-					: 0.5 * Math.Pow(2, -20 * x + 10) * Math.Sin((20 * x - 11.125) * 2 * Math.PI / 4.5) + 1;
-				break;
-			default: result = x; break;
+			case EaseType.easeInCubic: return (float)(x * x * x);
+			case EaseType.easeOutBounce: return (float)BounceOut(x);
+			default: return (float)(x >= 1 ? 1 : 1 - Math.Pow(2, -10 * x));
 		}
-		return (float)result;
-	}
-
-	private static double In(double x, int power)
-	{
-		return Math.Pow(x, power);
-	}
-
-	private static double Out(double x, int power)
-	{
-		return 1 - Math.Pow(1 - x, power);
-	}
-
-	private static double InOut(double x, int power)
-	{
-		return x < 0.5 ? 0.5 * Math.Pow(2 * x, power) : 1 - 0.5 * Math.Pow(2 - 2 * x, power);
 	}
 
 	private static double BounceOut(double x)
