@@ -233,14 +233,13 @@ namespace Example
 			Add<SmokeMachinesEffect>(smoke);
 		}
 
-		/// <summary>The backdrop that follows the beat, a parallax layer, lava bursts and the equalizer bars.</summary>
+		/// <summary>The backdrop, a parallax layer, lava bursts and the equalizer bars.</summary>
 		static GameObject Background()
 		{
 			GameObject go = Obj("HellBackground");
 			Transform t = go.transform;
 			BackgroundSettings settings = Add<BackgroundSettings>(go);
 			settings.backgroundSprite = Sprite("Backdrop", t, 0, 0);
-			Add<BackgroundBeat>(settings.backgroundSprite.gameObject);
 			GameObject decor = Obj("Decor", t);
 			settings.disableElements = new[] { decor };
 
@@ -321,7 +320,10 @@ namespace Example
 			return level.gameObject;
 		}
 
-		/// <summary>The level root with its music, events, start, ground, finish and tap-to-start message.</summary>
+		/// <summary>
+		/// The level root with its music, events, the backdrop that follows the beat in the level's
+		/// colours, start, ground, finish and tap-to-start message.
+		/// </summary>
 		static LevelManager Root(int number, float finishX, float seconds)
 		{
 			GameObject root = Obj("Level" + number);
@@ -335,6 +337,7 @@ namespace Example
 			level.musicEvents = Add<MusicEvents>(root);
 			level.eventSystem = Add<EventsSystem>(Obj("EventsSystem", t));
 			level.musicEvents.eventsList = MusicCues();
+			Add<BackgroundBeat>(Sprite("BeatBackdrop", t).gameObject);
 
 			Obj("PlayerStart", t, 0 - RootX, 1 - RootY);
 			Solid(t, "Ground", finishX / 2, -0.5f, finishX + 30, 1);
@@ -362,12 +365,12 @@ namespace Example
 			{
 				new object[] { "WhiteScreen", ValueType.Float, 0.3f },
 				new object[] { "ChangeBackgroundColor", ValueType.Color, new Color(1, 0, 0) },
-				new object[] { "Smoke", ValueType.None, null },
+				new object[] { "RestoreBackgroundColor", ValueType.None, null },
 				new object[] { "BeatLinesUpAnimation", ValueType.Color, new Color(0, 1, 1) },
 				new object[] { "ScreenShake", ValueType.None, null },
 				new object[] { "FullScreenFX_Start", ValueType.Color, new Color(1, 1, 1) },
 				new object[] { "LerpBackgroundColor", ValueType.Color, new Color(0, 0, 1) },
-				new object[] { "RestoreBackgroundColor", ValueType.None, null }
+				new object[] { "Smoke", ValueType.None, null }
 			};
 			for (int i = 0; i < actions.Length; i++)
 			{

@@ -42,7 +42,7 @@ namespace Example
 				{
 					Sprite("Star" + s, stars.transform, s - 1, 0.8f);
 				}
-				Text("Percent", b, "0%");
+				Text("Percent", b, "0%").gameObject.SetActive(false);
 				Text("Number", b, i.ToString());
 				Sprite("Lock", b);
 				if (i == 1)
@@ -60,10 +60,11 @@ namespace Example
 			map.Layers.Add(new Row { Items = levelButtons.GetRange(5, 5) });
 			map.Layers.Add(new Row { Items = levelButtons.GetRange(0, 5) });
 			map.defaultSelectedLayer = 1;
+			map.enabled = false;
 			levels.HellButtons.SetActive(true);
 			manager.levels = levels.HellButtons;
 
-			GameObject unlock = Obj("UnlockLevelWindow", g, 0, 0, false);
+			GameObject unlock = Obj("UnlockLevelWindow", levelsRoot.transform, 0, 0, false);
 			Text("UnlockText", unlock.transform);
 			Controller(unlock, null,
 				Button("UnlockYesButton", unlock.transform, levelsRoot, "CheckAvailableUnlockingLevel", -2, -2),
@@ -93,7 +94,13 @@ namespace Example
 
 			DailyQuests(g);
 
-			Opener opener = Add<Opener>(Obj("Openers", g));
+			Opener toMap = Add<Opener>(Obj("MapOpener", g));
+			toMap.window = levels.HellButtons;
+			toMap.from = gui;
+			Opener toMain = Add<Opener>(Obj("MainOpener", g));
+			toMain.window = gui;
+			toMain.from = levels.HellButtons;
+			map.BackButton = Button("BackButton", levelsRoot.transform, toMain.gameObject, "Go", -8, 5);
 			Opener customize = Add<Opener>(Obj("CustomizeOpener", g));
 			customize.window = customizationWindow;
 			Opener showCredits = Add<Opener>(Obj("CreditsOpener", g));
@@ -103,7 +110,7 @@ namespace Example
 			GameObject social = Obj("SocialManager");
 			Add<SocialManager>(social);
 
-			tk2dUIItem questButton = Button("DailyQuestButton", g, opener.gameObject, "ShowDailyQuests", -8, 5);
+			tk2dUIItem questButton = Button("DailyQuestButton", g, gui, "ShowDailyQuestsWindow", -8, 5);
 			DailyController daily = Add<DailyController>(Obj("DailyController"));
 			daily.DailyQuestWarningBadge = Sprite("QuestBadge", questButton.transform, 0.5f, 0.5f).gameObject;
 			daily.DailyBonusWindow = DailyBonusWindow("DailyBonusWindow", g);
@@ -114,7 +121,8 @@ namespace Example
 				Button("CustomizeButton", g, customize.gameObject, "Open", -3, -4),
 				Button("CreditsButton", g, showCredits.gameObject, "Open", 0, -4),
 				Button("ShareButton", g, social, "Sharing_internal", 3, -4),
-				questButton);
+				questButton,
+				Button("MapButton", g, toMap.gameObject, "Go", 6, -4));
 
 			UnlockingCharacters unlocking = Add<UnlockingCharacters>(Obj("UnlockingCharacters"));
 			unlocking.infobar = Obj("CharacterInfoBar", unlocking.transform, 0, 10);
@@ -125,6 +133,7 @@ namespace Example
 			Add<Languages>(Obj("Languages"));
 			GameObject logo = Sprite("Logo", null, 0, 3).gameObject;
 			Add<BeatLogo>(logo);
+			Add<MusicManagerInit>(Obj("MusicManagerInit")).backgroundClip = Beat("Menu", 4, 140);
 		}
 
 		/// <summary>The character carousel: child 0 holds the slots as its child 2.</summary>

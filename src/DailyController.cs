@@ -78,14 +78,14 @@ public class DailyController : MonoBehaviour
 		if(PlayerPrefs.HasKey("LastTimeBonusReward"))
 		{
 			LastTimeBonusReward = PlayerPrefsSerializer.Load<DateTime>("LastTimeBonusReward");
-			// Whole-day difference: exactly one day extends the streak, more than one or reaching
-			// day 5 resets it to 1, and any day or more grants a reward.
+			// Whole-day difference: exactly one day extends the streak, more than one or the day
+			// after day 5 resets it to 1, and any day or more grants a reward.
 			if(NTPTime.Subtract(LastTimeBonusReward).Days == 1)
 			{
 				Days++;
 			}
-			// At day 5 the count resets to 1 and the reward is shown as day 1.
-			if(NTPTime.Subtract(LastTimeBonusReward).Days > 1 || Days == 5)
+			// The day after day 5 the count resets to 1 and the reward is shown as day 1.
+			if(NTPTime.Subtract(LastTimeBonusReward).Days > 1 || Days == 6)
 			{
 				Analytics.DailyBonusReset(Days);
 				Days = 1;

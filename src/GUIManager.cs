@@ -125,4 +125,9 @@ public class GUIManager : MonoBehaviour
 		HideWindow(DoubleRewardWindow, gameObject);
 		HideDarkBackground();
 	}
+
+	public void ShowDailyQuestsWindow()
+	{
+		DailyQuest.ShowDailyQuestsWindow();
+	}
 }

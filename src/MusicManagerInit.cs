@@ -14,6 +14,6 @@ public class MusicManagerInit : MonoBehaviour
 
     void Awake()
     {
-
+        MusicManager.PlayMenuMusic(backgroundClip);
     }
 }

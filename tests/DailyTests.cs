@@ -106,13 +106,16 @@ namespace Tests
 			NoErrors();
 		}
 
-		/// <summary>Exactly a day later the streak goes on; a longer gap or day 5 starts over; the same day gives nothing.</summary>
+		/// <summary>
+		/// Exactly a day later the streak goes on up to day 5; a longer gap or the day after day 5
+		/// starts over; the same day gives nothing.
+		/// </summary>
 		[Theory]
-		[InlineData(25, 1, 2, 750)]
-		[InlineData(49, 3, 1, 500)]
-		[InlineData(25, 4, 1, 500)]
-		[InlineData(23, 2, 2, 0)]
-		public void BonusDayFollowsTheLastReward(int hoursAgo, int loginDays, int day, int reward)
+		[InlineData(25, 4, 5, 1500, 0)]
+		[InlineData(49, 3, 1, 500, 3)]
+		[InlineData(25, 5, 1, 500, 6)]
+		[InlineData(23, 2, 2, 0, 0)]
+		public void BonusDayFollowsTheLastReward(int hoursAgo, int loginDays, int day, int reward, int reset)
 		{
 			LastBonus(hoursAgo, loginDays);
 			using (Server())
@@ -123,11 +126,12 @@ namespace Tests
 			DailyBonusGUI window = DailyController.instance.DailyBonusWindow;
 			Assert.Equal(reward > 0, window.gameObject.activeSelf);
 			Assert.Equal(day, Saved("LoginDays"));
+			string[] resets = UnityEngine.Analytics.Analytics.Events.Where(e => e.StartsWith("CustomEvent DAILY_BONUS_RESET")).ToArray();
+			Assert.Equal(reset == 0 ? new string[0] : new[] { "CustomEvent DAILY_BONUS_RESET {days_count: " + reset + "}" }, resets);
 			if (reward > 0)
 			{
 				Assert.Contains(reward.ToString(), window.wonText.text);
-				Assert.Equal(new Color(0.725f, 1f, 0f), window.daysSprite[day - 1].color);
-				Assert.NotEqual(new Color(0.725f, 1f, 0f), window.daysSprite[day].color);
+				Assert.Equal(day, window.daysSprite.Count(s => s.color == new Color(0.725f, 1f, 0f)));
 				Assert.Equal(Now, PlayerPrefsSerializer.Load<DateTime>("LastTimeBonusReward"));
 			}
 			else

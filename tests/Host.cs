@@ -49,6 +49,7 @@ namespace Tests
 		protected static void NoErrors()
 		{
 			Assert.Empty(EngineHost.Errors);
+			Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error:"));
 		}
 
 		public void Dispose()

@@ -491,16 +491,17 @@ namespace Tests
 			BeatDetector.OnBeat += probe;
 			try
 			{
+				// The menu's own music drives the logo.
 				StartGame();
 				Transform logo = Find("Logo").transform;
-				MusicManager.PlayMenuMusic(Build.Beat("Menu", 4, 140));
 				EngineHost.Step(3);
 				Assert.True(logo.localScale.x > 1.03f);
 
 				Click("1");
 				EngineHost.Run(2);
 				Material tiles = Find("TileMapLighting").GetComponent<TileMapLighing>().tileMapMaterial;
-				tk2dSprite white = Find("WhiteScreen").GetComponent<tk2dSprite>(), backdrop = Find("Backdrop").GetComponent<tk2dSprite>();
+				tk2dSprite white = Find("WhiteScreen").GetComponent<tk2dSprite>(), backdrop = Find("BeatBackdrop").GetComponent<tk2dSprite>();
+				LevelManager level = LevelManager.instance;
 				MeshRenderer[] bars = Find("Equalizer").GetComponentsInChildren<MeshRenderer>();
 				ParticleSystem dust = Find("BeatParticles").GetComponent<ParticleSystem>();
 				ParticleSystem[] smoke = Find("SmokeMachines").GetComponentsInChildren<ParticleSystem>();
@@ -512,32 +513,35 @@ namespace Tests
 				// Up to the first music cue at 0.5 s, every frame against that frame's beat.
 				ParticleSystem.Particle[] particles = new ParticleSystem.Particle[dust.maxParticles];
 				float strongSize = 0, weakSize = 0, flash = 0;
-				Color strongColour = Color.clear, weakColour = Color.clear;
 				EngineHost.Tap();
 				for (int i = 0; i < 25; i++)
 				{
 					EngineHost.Step();
 					Assert.Equal(Mathf.Clamp(beat / 2, 0, 0.75f), tiles.color.a, 4);
 					Assert.Equal(1 + beat / 2, coin.position.y, 3);
+					Assert.Equal(Color.Lerp(level.StartColor, level.EndColor, beat), backdrop.color);
 					flash = Math.Max(flash, beat > 0.8f ? white.color.a : 0);
 					lit = Math.Max(lit, bars.Count(b => b.enabled));
 					Assert.Equal(dust.maxParticles, dust.GetParticles(particles));
 					if (beat > 1.5f)
 					{
 						strongSize = particles[0].size;
-						strongColour = backdrop.color;
 					}
 					if (beat < 0.2f)
 					{
 						weakSize = particles[0].size;
-						weakColour = backdrop.color;
 					}
 				}
 				Assert.InRange(flash, 0.001f, 0.05f);
 				Assert.True(lit > litInSilence);
 				Assert.True(strongSize > weakSize);
-				Assert.NotEqual(strongColour, weakColour);
 				Assert.Contains(smoke, s => s.isPlaying);
+
+				// The cue at 1 s turns the backdrop's peak red; the one at 1.5 s restores the level's EndColor.
+				EngineHost.Run(0.75f);
+				Assert.Equal(Color.Lerp(level.StartColor, Color.red, beat), backdrop.color);
+				EngineHost.Run(0.5f);
+				Assert.Equal(Color.Lerp(level.StartColor, level.EndColor, beat), backdrop.color);
 				NoErrors();
 			}
 			finally
@@ -575,6 +579,9 @@ namespace Tests
 			Assert.Contains(status, l => l.StartsWith("[LoaderLevel] coins 0 | windows: none | player x 0.0 y 1.0 stopped coins 0 attempt 1"));
 			Assert.Contains(status, l => l.StartsWith("[LoaderLevel] coins 6 | windows: FinishWindow |") && l.EndsWith("| stars 3"));
 			Assert.Equal("[Menu] coins 6 | windows: none | map: 1 3 stars 2 0% 3 locked", status.Last());
+			// Back on the menu its music plays again.
+			Assert.Same(((MusicManagerInit)UnityEngine.Object.FindObjectOfType(typeof(MusicManagerInit))).backgroundClip, MusicManager.GetMusicAudioSource().clip);
+			Assert.True(MusicManager.IsPlay());
 			NoErrors();
 		}
 	}

@@ -27,7 +27,7 @@ namespace Tests
 			return EngineHost.Log.Any(line => line.Contains(text));
 		}
 
-		/// <summary>A level button as the player sees it: "locked", "N stars" or its percent.</summary>
+		/// <summary>A level button as the player sees it: "locked", "N stars" and its percent, if shown.</summary>
 		static string MapButton(int level)
 		{
 			Transform button = GUIManager.instance.levels.transform.GetChild(level - 1);
@@ -35,12 +35,13 @@ namespace Tests
 			{
 				return "locked";
 			}
+			string shown = button.GetChild(1).gameObject.activeSelf ? button.GetChild(1).GetComponent<tk2dTextMesh>().text : "";
 			if (button.GetChild(0).gameObject.activeSelf)
 			{
 				int gold = button.GetChild(0).GetComponentsInChildren<tk2dSprite>().Count(s => s.CurrentSpriteName == "GoldenStar_small");
-				return gold + " stars";
+				return (gold + " stars " + shown).Trim();
 			}
-			return button.GetChild(1).GetComponent<tk2dTextMesh>().text;
+			return shown;
 		}
 
 		/// <summary>Moves a stick past the threshold for one frame, then lets it go.</summary>
@@ -387,36 +388,66 @@ namespace Tests
 		// ---------------------------------------------------------------- J21 controller
 
 		[Fact]
-		public void J21_ControllerNavigatesTheMenuAndTheShop()
+		public void J21_ControllerGoesToTheMapOpensALevelAndAnswersTheUnlockWindow()
 		{
-			StartGame(RuntimePlatform.tvOS);
+			StartGame(RuntimePlatform.WindowsPlayer);
 			tvOSController menu = ControllerOf(GUIManager.instance.gameObject);
 			tvOSController map = ControllerOf(GUIManager.instance.levels);
 
-			Stick("Horizontal", 1);
-			Assert.Equal(1, menu.currentItem);
-			Stick("Horizontal", -1);
-			Assert.Equal(0, menu.currentItem);
-			// The map, on its own screen, ignored the stick.
-			Assert.Equal(0, map.currentItem);
-
-			// Submit clicks the shop button, which hands the controller to the shop.
+			// The last item of the main screen takes the camera and the controller to the map.
+			for (int i = 0; i < 5; i++)
+			{
+				Stick("Horizontal", 1);
+			}
 			EngineHost.Button("Submit");
-			GameObject window = Shop.instance.window_wo_ads;
-			tvOSController shop = ControllerOf(window);
-			Assert.True(window.activeSelf);
-			Assert.True(shop.enabled);
+			Assert.Equal(40, Camera.main.transform.position.x);
+			Assert.True(map.enabled);
 			Assert.False(menu.enabled);
-			Stick("Horizontal", 1);
-			Assert.Equal(1, shop.currentItem);
-			Assert.Equal(0, menu.currentItem);
+			Assert.Equal(1, map.currentLayer);
 
-			// Cancel clicks the shop's Back once it has grown; the menu gets the controller back.
+			// Row 0 is the bottom one: down from it stays, up goes back.
+			Stick("Horizontal", 1);
+			Stick("Vertical", -1);
+			Assert.Equal(0, map.currentLayer);
+			Assert.Equal(1, map.currentItem);
+			Stick("Vertical", -1);
+			Assert.Equal(0, map.currentLayer);
+			Stick("Vertical", 1);
+			Assert.Equal(1, map.currentLayer);
+
+			// Submit on locked level 2 asks to unlock it; Yes with no coins opens the shop.
+			EngineHost.Button("Submit");
+			GameObject unlock = GUIManager.instance.UnlockLevelWindow;
+			Assert.True(unlock.activeSelf);
+			Assert.Equal("2", unlock.name);
+			EngineHost.Run(1);
+			Stick("Horizontal", 1);
+			Stick("Horizontal", -1);
+			EngineHost.Button("Submit");
+			Assert.False(unlock.activeSelf);
+			GameObject shop = Shop.instance.window_wo_ads;
+			Assert.True(shop.activeSelf);
+			Assert.True(ControllerOf(shop).enabled);
+
+			// Cancel clicks the shop's Back once it has grown, back to the map; Cancel there goes
+			// back to the main screen.
 			EngineHost.Run(1);
 			EngineHost.Button("Cancel");
 			EngineHost.Run(0.5f);
-			Assert.False(window.activeSelf);
+			Assert.False(shop.activeSelf);
+			Assert.True(map.enabled);
+			EngineHost.Button("Cancel");
+			Assert.Equal(0, Camera.main.transform.position.x);
 			Assert.True(menu.enabled);
+			Assert.False(map.enabled);
+
+			// Again to the map: Submit on level 1 opens it.
+			EngineHost.Button("Submit");
+			Stick("Horizontal", -1);
+			EngineHost.Button("Submit");
+			EngineHost.Run(1);
+			Assert.Equal("LoaderLevel", SceneManager.GetActiveScene().name);
+			Assert.Equal(1, Prefabs.Saver.levelIndex);
 			NoErrors();
 		}
 
@@ -427,6 +458,7 @@ namespace Tests
 			tvOSController menu = ControllerOf(GUIManager.instance.gameObject);
 			GameObject.Find("CustomizeButton").SetActive(false);
 			GameObject.Find("DailyQuestButton").SetActive(false);
+			GameObject.Find("MapButton").SetActive(false);
 
 			Stick("Horizontal", 1);
 			Assert.Equal(2, menu.currentItem);
@@ -437,31 +469,6 @@ namespace Tests
 			Stick("Horizontal", -1);
 			Stick("Horizontal", -1);
 			Assert.Equal(0, menu.currentItem);
-			NoErrors();
-		}
-
-		[Fact]
-		public void ControllerMovesBetweenTheMapsRows()
-		{
-			StartGame();
-			Camera.main.transform.position = new Vector3(40, 0, -10);
-			tvOSController map = ControllerOf(GUIManager.instance.levels);
-			Assert.Equal(1, map.currentLayer);
-
-			Stick("Horizontal", 1);
-			Stick("Vertical", -1);
-			Assert.Equal(0, map.currentLayer);
-			Assert.Equal(1, map.currentItem);
-			// Down from the bottom row stays; up goes back.
-			Stick("Vertical", -1);
-			Assert.Equal(0, map.currentLayer);
-			Stick("Vertical", 1);
-			Assert.Equal(1, map.currentLayer);
-
-			// Submit on level 2 asks to unlock it.
-			EngineHost.Button("Submit");
-			Assert.True(GUIManager.instance.UnlockLevelWindow.activeSelf);
-			Assert.Equal("2", GUIManager.instance.UnlockLevelWindow.name);
 			NoErrors();
 		}
 	}

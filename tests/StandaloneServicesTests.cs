@@ -61,11 +61,15 @@ namespace Tests
 		[Fact]
 		public void J20_MusicAndSoundsPlayOnTheirSources()
 		{
-			Prefabs.Register();
-			AudioClip song = AudioClip.Create("song", 44100 * 4, 1, 44100, false);
-
-			MusicManager.PlayMusic(song, true);
+			// The menu's MusicManagerInit starts its clip in a loop.
+			StartGame();
 			AudioSource music = MusicManager.GetMusicAudioSource();
+			Assert.Same(((MusicManagerInit)UnityEngine.Object.FindObjectOfType(typeof(MusicManagerInit))).backgroundClip, music.clip);
+			Assert.True(music.loop);
+			Assert.True(MusicManager.IsPlay());
+
+			AudioClip song = AudioClip.Create("song", 44100 * 4, 1, 44100, false);
+			MusicManager.PlayMusic(song, true);
 			Assert.Same(song, music.clip);
 			Assert.True(music.loop);
 			Assert.True(MusicManager.IsPlay());

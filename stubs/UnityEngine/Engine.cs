@@ -325,6 +325,8 @@ namespace UnityEngine
 			GameObject go = obj as GameObject;
 			if (go != null)
 			{
+				// OnDisable runs on the whole hierarchy while it still stands, then the objects go.
+				Disable(go);
 				foreach (Transform child in go.transform.children.ToArray())
 				{
 					DestroyNow(child.gameObject);
@@ -348,6 +350,22 @@ namespace UnityEngine
 			else
 			{
 				obj.destroyed = true;
+			}
+		}
+
+		static void Disable(GameObject go)
+		{
+			foreach (Component c in go.components.ToArray())
+			{
+				if (c.live && !c.destroyed)
+				{
+					c.live = false;
+					Message(c, "OnDisable");
+				}
+			}
+			foreach (Transform child in go.transform.children.ToArray())
+			{
+				Disable(child.gameObject);
 			}
 		}
 
