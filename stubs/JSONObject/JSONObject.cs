@@ -106,12 +106,12 @@ public class JSONObject
 	}
 
 	/// <summary>
-	/// The value as JSON text; pretty puts each field on its own line, indented with tabs.
+	/// The value as JSON text.
 	/// </summary>
 	public string Print(bool pretty = false)
 	{
 		StringBuilder builder = new StringBuilder();
-		Write(builder, pretty, 0);
+		Write(builder);
 		return builder.ToString();
 	}
 
@@ -152,7 +152,7 @@ public class JSONObject
 		b = value.b;
 	}
 
-	private void Write(StringBuilder builder, bool pretty, int depth)
+	private void Write(StringBuilder builder)
 	{
 		switch (type)
 		{
@@ -185,20 +185,12 @@ public class JSONObject
 					{
 						builder.Append(',');
 					}
-					if (pretty)
-					{
-						builder.Append('\n').Append('\t', depth + 1);
-					}
 					if (isObject)
 					{
 						WriteString(builder, keys[index]);
-						builder.Append(pretty ? ": " : ":");
+						builder.Append(":");
 					}
-					list[index].Write(builder, pretty, depth + 1);
-				}
-				if (pretty && list.Count > 0)
-				{
-					builder.Append('\n').Append('\t', depth);
+					list[index].Write(builder);
 				}
 				builder.Append(isObject ? '}' : ']');
 				break;

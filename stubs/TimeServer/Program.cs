@@ -7,12 +7,7 @@ internal static class TimeServerProgram
 {
 	private static int Main(string[] args)
 	{
-		int port = 8700;
-		if (args.Length > 0 && (!int.TryParse(args[0], out port) || port < 0 || port > 65535))
-		{
-			Console.Error.WriteLine("usage: TimeServer [PORT]");
-			return 2;
-		}
+		int port = args.Length > 0 ? int.Parse(args[0]) : 8700;
 		ManualResetEventSlim stop = new ManualResetEventSlim(false);
 		using (TimeServer server = TimeServer.Start(port))
 		{

@@ -16,9 +16,6 @@ using System.Threading.Tasks;
 /// </summary>
 public class TimeServer : IDisposable
 {
-	/// Largest request head read before the request is refused.
-	private const int MaxHeadLength = 16384;
-
 	private readonly TcpListener listener;
 	private readonly Func<DateTime> clock;
 	private readonly CancellationTokenSource stopping = new CancellationTokenSource();
@@ -26,10 +23,6 @@ public class TimeServer : IDisposable
 
 	/// The port it listens on (the one chosen by the system when Start was given 0).
 	public int Port { get; private set; }
-
-	/// Number of requests answered so far.
-	public int RequestCount { get { return requestCount; } }
-	private int requestCount;
 
 	private TimeServer(int port, Func<DateTime> clock)
 	{
@@ -102,29 +95,9 @@ public class TimeServer : IDisposable
 			try
 			{
 				NetworkStream stream = client.GetStream();
-				stream.ReadTimeout = 5000;
-				string head = await ReadHead(stream);
-				if (head == null)
-				{
-					return;
-				}
-				string requestLine = head.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None)[0];
-				string[] parts = requestLine.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-				byte[] response;
-				if (parts.Length >= 2 && parts[0] == "GET")
-				{
-					// Origin-form and proxy-form targets get the same answer.
-					Interlocked.Increment(ref requestCount);
-					response = Answer("200 OK", CurrentTimeText());
-				}
-				else if (parts.Length >= 2)
-				{
-					response = Answer("405 Method Not Allowed", "only GET is answered");
-				}
-				else
-				{
-					response = Answer("400 Bad Request", "bad request line");
-				}
+				await ReadHead(stream);
+				// Origin-form and proxy-form targets get the same answer.
+				byte[] response = Answer("200 OK", CurrentTimeText());
 				await stream.WriteAsync(response, 0, response.Length);
 				await stream.FlushAsync();
 			}
@@ -138,38 +111,25 @@ public class TimeServer : IDisposable
 		}
 	}
 
-	/// Reads up to the blank line that ends the request head; null when the client closed early.
-	private async Task<string> ReadHead(NetworkStream stream)
+	/// Reads up to the blank line that ends the request head (or until the client closes).
+	private async Task ReadHead(NetworkStream stream)
 	{
 		StringBuilder head = new StringBuilder();
 		byte[] buffer = new byte[1024];
-		using (CancellationTokenSource timeout = CancellationTokenSource.CreateLinkedTokenSource(stopping.Token))
+		while (true)
 		{
-			timeout.CancelAfter(5000);
-			while (head.Length < MaxHeadLength)
+			int read = await stream.ReadAsync(buffer, 0, buffer.Length);
+			if (read == 0)
 			{
-				int read;
-				try
-				{
-					read = await stream.ReadAsync(buffer, 0, buffer.Length, timeout.Token);
-				}
-				catch (OperationCanceledException)
-				{
-					return null;
-				}
-				if (read == 0)
-				{
-					return head.Length > 0 ? head.ToString() : null;
-				}
-				head.Append(Encoding.ASCII.GetString(buffer, 0, read));
-				string text = head.ToString();
-				if (text.Contains("\r\n\r\n") || text.Contains("\n\n"))
-				{
-					return text;
-				}
+				return;
+			}
+			head.Append(Encoding.ASCII.GetString(buffer, 0, read));
+			string text = head.ToString();
+			if (text.Contains("\r\n\r\n") || text.Contains("\n\n"))
+			{
+				return;
 			}
 		}
-		return head.ToString();
 	}
 
 	private static byte[] Answer(string status, string body)

@@ -61,14 +61,6 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Length in seconds.
-		/// </summary>
-		public float length
-		{
-			get { return (float)sampleCount / sampleRate; }
-		}
-
-		/// <summary>
 		/// Length in frames (samples per channel).
 		/// </summary>
 		public int samples
@@ -79,11 +71,6 @@ namespace UnityEngine
 		public int frequency
 		{
 			get { return sampleRate; }
-		}
-
-		public int channels
-		{
-			get { return channelCount; }
 		}
 
 		/// <summary>
@@ -340,11 +327,7 @@ namespace UnityEngine
 	public enum FFTWindow
 	{
 		Rectangular,
-		Triangle,
-		Hamming,
-		Hanning,
-		Blackman,
-		BlackmanHarris
+		Triangle
 	}
 
 	/// <summary>
@@ -359,12 +342,6 @@ namespace UnityEngine
 		/// </summary>
 		public static void GetSpectrumData(float[] samples, int channel, FFTWindow window)
 		{
-			if (samples == null || samples.Length < 64 || samples.Length > 8192 || (samples.Length & (samples.Length - 1)) != 0)
-			{
-				UnityEngine.Debug.LogError("AudioListener.GetSpectrumData: the buffer length must be a power of 2 between 64 and 8192");
-				return;
-			}
-
 			int n = samples.Length * 2;
 			double[] re = new double[n];
 			double[] im = new double[n];
@@ -396,19 +373,10 @@ namespace UnityEngine
 
 		static double WindowValue(FFTWindow window, int i, int n)
 		{
-			double x = 2.0 * Math.PI * i / (n - 1);
 			switch (window)
 			{
 				case FFTWindow.Triangle:
 					return 1.0 - Math.Abs(2.0 * i / (n - 1) - 1.0);
-				case FFTWindow.Hamming:
-					return 0.54 - 0.46 * Math.Cos(x);
-				case FFTWindow.Hanning:
-					return 0.5 - 0.5 * Math.Cos(x);
-				case FFTWindow.Blackman:
-					return 0.42 - 0.5 * Math.Cos(x) + 0.08 * Math.Cos(2 * x);
-				case FFTWindow.BlackmanHarris:
-					return 0.35875 - 0.48829 * Math.Cos(x) + 0.14128 * Math.Cos(2 * x) - 0.01168 * Math.Cos(3 * x);
 				default:
 					return 1.0;
 			}

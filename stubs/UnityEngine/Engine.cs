@@ -657,7 +657,6 @@ namespace UnityEngine
 				load.Value.isDone = true;
 			}
 			Time.time += Time.deltaTime;
-			Time.frameCount++;
 		}
 
 		static readonly Dictionary<Type, int> executionOrder = new Dictionary<Type, int>();
@@ -723,7 +722,6 @@ namespace UnityEngine
 			prefabs.Clear();
 			activeScene = string.Empty;
 			Time.time = 0;
-			Time.frameCount = 0;
 			Random.generator = new System.Random(1);
 			Physics2D.Reset();
 		}

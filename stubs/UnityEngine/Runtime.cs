@@ -10,16 +10,13 @@ namespace UnityEngine
 		public static float deltaTime { get { return fixedDeltaTime; } }
 		public static float fixedDeltaTime { get { return 1f / 60f; } }
 		public static float time { get; internal set; }
-		public static int frameCount { get; internal set; }
 	}
 
 	public enum TouchPhase
 	{
 		Began,
-		Moved,
 		Stationary,
-		Ended,
-		Canceled
+		Ended
 	}
 
 	public struct Touch

@@ -79,10 +79,4 @@ namespace UnityEngine.Analytics
 
 namespace UnityEngine.UI
 {
-	/// <summary>
-	/// The game imports this namespace but uses nothing from it.
-	/// </summary>
-	internal static class Placeholder
-	{
-	}
 }

@@ -9,15 +9,13 @@ namespace UnityEngine
 	public enum TextureFormat
 	{
 		RGB24,
-		RGBA32,
-		ARGB32
+		RGBA32
 	}
 
 	public enum FilterMode
 	{
 		Point,
-		Bilinear,
-		Trilinear
+		Bilinear
 	}
 
 	public enum TextureWrapMode

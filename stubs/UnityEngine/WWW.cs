@@ -18,7 +18,7 @@ namespace UnityEngine
 		string errorText;
 
 		/// <summary>
-		/// Starts the GET at once; isDone turns true when it ends.
+		/// Starts the GET at once.
 		/// </summary>
 		public WWW(string url)
 		{
@@ -29,11 +29,6 @@ namespace UnityEngine
 		public string url
 		{
 			get { return requestUrl; }
-		}
-
-		public bool isDone
-		{
-			get { return done; }
 		}
 
 		/// <summary>
