@@ -21,8 +21,7 @@ public class iTween : MonoBehaviour
 	/// What the tween changes: "move", "scale", "color", "value" or "shake".
 	public string type;
 
-	/// "to" or "from" ("rotation" for a shake); tweens of one type and method on one object
-	/// replace each other.
+	/// "to" or "from" ("rotation" for a shake).
 	private string method;
 
 	private Dictionary<string, object> args;
@@ -53,20 +52,13 @@ public class iTween : MonoBehaviour
 
 	#region Static calls
 
-	/// <summary>
-	/// Builds the argument table from name, value pairs.
-	/// </summary>
-	public static Hashtable Hash(params object[] args)
+	/// The argument table: each name followed by its value.
+	public static Hashtable Hash(params object[] pairs)
 	{
-		Hashtable table = new Hashtable(args.Length / 2);
-		if (args.Length % 2 != 0)
+		Hashtable table = new Hashtable();
+		for (int i = 0; i + 1 < pairs.Length; i += 2)
 		{
-			Debug.LogError("iTween", "Hash requires an even number of arguments!");
-			return null;
-		}
-		for (int i = 0; i < args.Length - 1; i += 2)
-		{
-			table[args[i]] = args[i + 1];
+			table[pairs[i]] = pairs[i + 1];
 		}
 		return table;
 	}
@@ -74,19 +66,19 @@ public class iTween : MonoBehaviour
 	/// Moves to "position" or "x"/"y"/"z" (world space unless "islocal").
 	public static void MoveTo(GameObject target, Hashtable args)
 	{
-		Launch(target, args, "move", "to");
+		AddTween(target, args, "move", "to");
 	}
 
 	/// Jumps to the given position and moves back to the current one.
 	public static void MoveFrom(GameObject target, Hashtable args)
 	{
-		Launch(target, args, "move", "from");
+		AddTween(target, args, "move", "from");
 	}
 
 	/// Scales (local scale) to "scale" or "x"/"y"/"z".
 	public static void ScaleTo(GameObject target, Hashtable args)
 	{
-		Launch(target, args, "scale", "to");
+		AddTween(target, args, "scale", "to");
 	}
 
 	public static void ScaleTo(GameObject target, Vector3 scale, float time)
@@ -98,32 +90,32 @@ public class iTween : MonoBehaviour
 	/// unless "includechildren" is false.
 	public static void ColorTo(GameObject target, Hashtable args)
 	{
-		Launch(target, args, "color", "to");
+		AddTween(target, args, "color", "to");
 	}
 
 	/// Jumps to the given colours and fades back to the current ones.
 	public static void ColorFrom(GameObject target, Hashtable args)
 	{
-		Launch(target, args, "color", "from");
+		AddTween(target, args, "color", "from");
 	}
 
 	/// Tweens a number, vector or colour from "from" to "to", sending it to "onupdate" each step.
 	public static void ValueTo(GameObject target, Hashtable args)
 	{
-		Launch(target, args, "value", "to");
+		AddTween(target, args, "value", "to");
 	}
 
 	/// Shakes the local rotation by up to amount degrees, fading out over time.
 	public static void ShakeRotation(GameObject target, Vector3 amount, float time)
 	{
-		Launch(target, Hash("amount", amount, "time", time), "shake", "rotation");
+		AddTween(target, Hash("amount", amount, "time", time), "shake", "rotation");
 	}
 
-	private static void Launch(GameObject target, Hashtable args, string type, string method)
+	/// Adds the tween to the target; without a target there is nothing to animate.
+	private static void AddTween(GameObject target, Hashtable args, string type, string method)
 	{
 		if (target == null)
 		{
-			Debug.LogError("iTween", type + " tween has no target");
 			return;
 		}
 		Dictionary<string, object> table = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
@@ -161,10 +153,7 @@ public class iTween : MonoBehaviour
 			{
 				return;
 			}
-			if (!Begin())
-			{
-				return;
-			}
+			Begin();
 			// The part of the frame after the delay counts.
 			deltaTime = -delayLeft;
 		}
@@ -179,13 +168,10 @@ public class iTween : MonoBehaviour
 		SendUpdate();
 	}
 
-	/// Reads the start values and removes older tweens it replaces; false when it removed itself.
-	private bool Begin()
+	/// Stops older tweens it replaces and reads the start values.
+	private void Begin()
 	{
-		if (!ConflictCheck())
-		{
-			return false;
-		}
+		StopOlderOfSameType();
 		isRunning = true;
 		switch (type)
 		{
@@ -206,54 +192,23 @@ public class iTween : MonoBehaviour
 				vectorEnd = GetVector("amount", Vector3.zero);
 				break;
 		}
-		return true;
 	}
 
 	/// <summary>
-	/// Like iTween: a running tween of the same type and method on this object is removed, unless
-	/// its arguments are the same, in which case this one goes. Value tweens never conflict.
+	/// The newest tween of a kind wins: windows slid in and out, or buttons scaled up and down,
+	/// before the last tween ended must not be pulled back or completed by it. Tweens still in
+	/// their delay are left alone, so a delayed tween queued behind a running one waits its turn
+	/// (this one is not running yet either).
 	/// </summary>
-	private bool ConflictCheck()
+	private void StopOlderOfSameType()
 	{
-		if (type == "value")
-		{
-			return true;
-		}
 		foreach (iTween other in gameObject.GetComponents<iTween>())
 		{
-			if (other == this || other == null || other.isDone || !other.isRunning)
+			if (other.isRunning && other.type == type)
 			{
-				continue;
-			}
-			if (other.type != type || other.method != method)
-			{
-				continue;
-			}
-			if (SameArgs(other.args))
-			{
-				Dispose();
-				return false;
-			}
-			other.Dispose();
-		}
-		return true;
-	}
-
-	private bool SameArgs(Dictionary<string, object> other)
-	{
-		if (other.Count != args.Count)
-		{
-			return false;
-		}
-		foreach (KeyValuePair<string, object> pair in args)
-		{
-			object value;
-			if (!other.TryGetValue(pair.Key, out value) || !Equals(value, pair.Value))
-			{
-				return false;
+				other.Stop();
 			}
 		}
-		return true;
 	}
 
 	private void BeginMove()
@@ -452,8 +407,7 @@ public class iTween : MonoBehaviour
 				break;
 		}
 		SendUpdate();
-		isRunning = false;
-		Dispose();
+		Stop();
 		object onComplete;
 		if (args.TryGetValue("oncomplete", out onComplete) && onComplete != null)
 		{
@@ -461,8 +415,10 @@ public class iTween : MonoBehaviour
 		}
 	}
 
-	private void Dispose()
+	/// Takes the tween off its object; it changes nothing more and sends nothing more.
+	private void Stop()
 	{
+		isRunning = false;
 		isDone = true;
 		Destroy(this);
 	}
