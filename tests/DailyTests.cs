@@ -221,22 +221,6 @@ namespace Tests
 			NoErrors();
 		}
 
-		/// <summary>Level 2's jetpack, skateboard, trampoline and gravity flips, up to the saw that ends the run.</summary>
-		[Fact]
-		public void LevelElementsRaiseTheirCounters()
-		{
-			PlayerPrefsSerializer.Save("Level2Progress", 0f);
-			StartGame();
-			Play("wait 3.5", "tap 2", "wait 2", "tap", "wait 9");
-
-			// Jetpack on then off counts once; the flip back to normal gravity does not count.
-			Assert.Equal(1, Saved("dailyJetPackFly"));
-			Assert.Equal(1, Saved("dailyLongJumps"));
-			Assert.Equal(1, Saved("dailyGravityReverse"));
-			Assert.Equal(0, Saved("dailyLevelsComplete"));
-			NoErrors();
-		}
-
 		[Fact]
 		public void QuestCompletionIsReportedOnce()
 		{

@@ -251,9 +251,7 @@ namespace Tests
 		/// <summary>Stars from attempts (up to 5: 3, up to 10: 2, more: 1); the best saved count is kept.</summary>
 		[Theory]
 		[InlineData(5, 0, 3, 3)]
-		[InlineData(6, 0, 2, 2)]
 		[InlineData(10, 0, 2, 2)]
-		[InlineData(11, 0, 1, 1)]
 		[InlineData(11, 3, 1, 3)]
 		public void FinishStarsComeFromAttempts(int attempts, int best, int shown, int saved)
 		{

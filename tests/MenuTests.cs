@@ -208,6 +208,26 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ShopVideoRewardNeedsAVideo()
+		{
+			PlayerPrefsSerializer.Save("Coins", 100);
+			StartGame();
+			Click("ShopButton");
+			Shop shop = Shop.instance;
+
+			Click("VideoButton");
+			Assert.True(shop.VideoNotAvailableWindow.activeSelf);
+			Assert.Equal(100, Coins());
+
+			AdsManager.VideoLoaded = true;
+			Click("VideoButton");
+			Assert.Equal(300, Coins());
+			Assert.Equal("300", TextOf("CoinsText"));
+			Assert.True(shop.RewardWindow.activeSelf);
+			NoErrors();
+		}
+
+		[Fact]
 		public void PaidNoAdsAndAllCharactersAreGrantedAndRestored()
 		{
 			StartGame();

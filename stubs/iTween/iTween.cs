@@ -111,11 +111,12 @@ public class iTween : MonoBehaviour
 		AddTween(target, Hash("amount", amount, "time", time), "shake", "rotation");
 	}
 
-	/// Adds the tween to the target; without a target there is nothing to animate.
+	/// Adds the tween to the target; a missing or destroyed target is logged and nothing animates.
 	private static void AddTween(GameObject target, Hashtable args, string type, string method)
 	{
 		if (target == null)
 		{
+			Debug.LogError("iTween", "nothing to " + type + ": the object is missing");
 			return;
 		}
 		Dictionary<string, object> table = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
