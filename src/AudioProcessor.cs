@@ -60,8 +60,7 @@ public class AudioProcessor : MonoBehaviour {
 				// that width.
 				if (i == (k + samples.Length / BandCount)) {
 					k = i;
-					float exp = Mathf.Exp(-offset * Time.deltaTime);
-					int index = Mathf.RoundToInt(i / (samples.Length / BandCount) * exp);
+					int index = Mathf.RoundToInt(i / (samples.Length / BandCount));
 					float ex = Mathf.Exp(-sensibility * Time.deltaTime);
 					Scale = soundPower / (samples.Length / BandCount) * ex;
 

@@ -16,8 +16,8 @@ public class BackgroundBeat : MonoBehaviour
 	void Start()
 	{
 		instance = this;
-		// Subscribed in Start but removed in OnDisable, so a disable/enable cycle leaves this
-		// object no longer following the beat.
+		// Subscribed in Start and removed in OnDestroy, so a disable/enable cycle keeps this
+		// object following the beat.
 		BeatDetector.OnBeat += BeatDetector_OnBeat;
 		sprite = GetComponent<tk2dSprite>();
 		if (GameObject.FindWithTag("TileMap")) 
@@ -33,7 +33,7 @@ public class BackgroundBeat : MonoBehaviour
 		currentMaxColor = MaxColor;
 	}
 
-	void OnDisable()
+	void OnDestroy()
 	{
 		BeatDetector.OnBeat -= BeatDetector_OnBeat;
 	}

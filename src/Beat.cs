@@ -32,7 +32,7 @@ public class Beat : MonoBehaviour
 		BeatDetector.OnBeat += BeatMusic;
 	}
 
-	void OnDisable()
+	void OnDestroy()
 	{
 		BeatDetector.OnBeat -= BeatMusic;
 	}
@@ -40,12 +40,12 @@ public class Beat : MonoBehaviour
 	float ConvertRange (float current, float min, float max, float min2, float max2) 
 	{
 		float range = max - min;
-		// Maps current onto max2 - min2 as a share of max - min; with min 0, max 0.5, current 0.25
-		// and the defaults this gives 0.075. If max equals min the division is by zero.
+		// Maps current from min..max onto min2..max2; with min 0, max 0.5, current 0.25
+		// and the defaults this gives 0.175. If max equals min the division is by zero.
 		float convertedPosition = Mathf.Abs((current - min) / range * 100.0f);
 
 		range = max2 - min2;
-		convertedPosition = range * convertedPosition / 100.0f;
+		convertedPosition = range * convertedPosition / 100.0f + min2;
 
 		return convertedPosition;
 	}

@@ -26,7 +26,7 @@ public class BeatLogo : MonoBehaviour {
     /// <summary>
     /// OnBeat is a static event, so the handler must be removed or it keeps firing for this object.
     /// </summary>
-    private void OnDisable()
+    private void OnDestroy()
     {
         BeatDetector.OnBeat -= BeatDetector_OnBeat;
     }

@@ -64,14 +64,19 @@ public class ChangeColors : MonoBehaviour
 
 	void Update()
 	{
-		// While a preview flag is on, a new texture is built every frame.
+		// While a preview flag is on, a new texture is built every frame and the previous copy is
+		// destroyed.
 		if(EditorPreviewTilemap && tileMapColors.IN_colors.Length > 0)
 		{
+			if(tileMapMaterial.GetTexture("_MainTex") != tileMapTexture)
+				DestroyImmediate(tileMapMaterial.GetTexture("_MainTex"));
 			tileMapMaterial.SetTexture("_MainTex", ChangeTextureColor(tileMapTexture, tileMapColors));
 		}
 
 		if(EditorPreviewBackground && backgroundColors.IN_colors.Length > 0)
 		{
+			if(backgroundMaterial.GetTexture("_MainTex") != backgroundTexture)
+				DestroyImmediate(backgroundMaterial.GetTexture("_MainTex"));
 			backgroundMaterial.SetTexture("_MainTex", ChangeTextureColor(backgroundTexture, backgroundColors));
 		}
 	}

@@ -24,13 +24,12 @@ public class Character : MonoBehaviour
 
 	public void ChangeAnimation (string ClipName)
 	{
-		// The requested name is stored before the later checks, so a call skipped for an inactive
-		// character is not retried with the same name.
+		// The requested name is stored only once the character is active, so a call skipped for an
+		// inactive character is retried with the same name.
 		if (currentAnimation == ClipName) 
 		{
 			return;
 		}
-		currentAnimation = ClipName;
 		if (AnimatedParts [0].CurrentClip.name == ClipName) 
 		{
 			return;
@@ -39,6 +38,7 @@ public class Character : MonoBehaviour
 		{
 			return;
 		}
+		currentAnimation = ClipName;
 		foreach (tk2dSpriteAnimator PlayerAnimation in AnimatedParts) 
 		{
 			// Each part plays a clip named "<clip>/<part object name>", so every animator must

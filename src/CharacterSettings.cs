@@ -93,8 +93,10 @@ public class CharacterSettings : MonoBehaviour
 			this.ChangeCharacterColors(PlayerPrefsSerializer.Load<int>("Custom"));
 		else this.ChangeCharacterColors(0);
 		// The hair effect is instantiated once in Awake from the hair of the selected colour
-		// preset and starts hidden.
+		// preset and starts hidden; a hair without an effect, such as None, has none.
 		CharacterPart part = this.currentCharacterParts.GetCharacterPartByName (this.currentCharacterParts.customs[currentIndex].hair.ToString ());
+		if (part.fx == null)
+			return;
 		fx = GameObject.Instantiate(part.fx) as GameObject;
 		fx.transform.SetParent(anchor);
 		fx.transform.localPosition = new Vector3(0, 0, 0.3f);
@@ -103,11 +105,13 @@ public class CharacterSettings : MonoBehaviour
 	}
 	public static void EnableFX()
 	{
-		Instance.fx.SetActive(true);
+		if (Instance.fx != null)
+			Instance.fx.SetActive(true);
 	}
 	public static void DisableFX()
 	{
-		Instance.fx.SetActive(false);
+		if (Instance.fx != null)
+			Instance.fx.SetActive(false);
 	}
 	void OnEnable()
 	{

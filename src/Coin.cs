@@ -22,8 +22,8 @@ public class Coin : MonoBehaviour
 
     void Start()
     {
-        // Subscribed in Start but removed in OnDisable, so re-enabling the coin does not
-        // resubscribe it.
+        // Subscribed in Start and removed in OnDestroy, so a disabled coin follows the beat again
+        // once re-enabled.
         BeatDetector.OnBeat += BeatDetector_OnBeat;
         animator = GetComponent<tk2dSpriteAnimator>();
         mesh = GetComponent<MeshRenderer>();
@@ -62,7 +62,7 @@ public class Coin : MonoBehaviour
         LevelManager.OnLoaded -= LevelManager_OnLoaded;
     }
 
-    void OnDisable()
+    void OnDestroy()
     {
         BeatDetector.OnBeat -= BeatDetector_OnBeat;
         LevelManager.Restart -= LevelManager_Restart;

@@ -36,6 +36,12 @@ public class DangerousObject : MonoBehaviour
     slideEndPoint = Mathf.Abs(thisTransform.position.y - hitInfo.point.y - 1.6f);
   }
 
+  void OnDestroy()
+  {
+    LevelManager.Restart -= LevelManager_Restart;
+    LevelManager.OnLoaded -= LevelManager_OnLoaded;
+  }
+
   void LevelManager_OnLoaded()
   {
     playerController = GameObject.FindWithTag("Player").GetComponent<PlayerController>();
@@ -55,22 +61,24 @@ public class DangerousObject : MonoBehaviour
   void Rewind()
   {
     // Estimates how far the hazard would have travelled by the time the player arrives, so its
-    // phase matches a fresh run. A zero horizontal player velocity divides by zero here.
+    // phase matches a fresh run. With no horizontal player velocity it waits for the next frame.
+    if (playerController.rigidbody2DComp.velocity.x == 0)
+      return;
     float t = Mathf.Abs(playerController.transform.position.x - thisTransform.position.x) / playerController.rigidbody2DComp.velocity.x * movementSpeed;
 
     float newY = 0.0f;
 
     // Even k means the hazard is on a downward pass, odd k on an upward one. Example:
-    // slideEndPoint 4, t 9 gives k 2, so newY = startY - 4 + 1.
+    // slideEndPoint 4, t 9 gives k 2, so newY = startY - 1.
     int k = (int)((t) / slideEndPoint);
     if (k % 2 != 0)
     {
-      newY = startY - t % slideEndPoint;
+      newY = startY - slideEndPoint + t % slideEndPoint;
       forwardMotion = false;
     }
     else
     {
-      newY = startY - slideEndPoint + t % slideEndPoint;
+      newY = startY - t % slideEndPoint;
       forwardMotion = true;
     }
 

@@ -24,15 +24,14 @@ public class Effect : MonoBehaviour
     }
     void Update()
     {
-        // animator is only fetched when IsAnimation is set, so the timer branch under it is never
-        // reached.
-        if (animator)
+        // animator is only fetched when IsAnimation is set; without it the timer runs.
+        if (animator || !IsAnimation)
         {
             if (IsAnimation)
             {
                 transform.position = point;
-                // Hides the mesh once the current frame reaches the clip's frame count.
-                if ((animator.CurrentClip.frames.Length - animator.CurrentFrame) < 1)
+                // Hides the mesh once the current frame reaches the clip's last frame.
+                if ((animator.CurrentClip.frames.Length - animator.CurrentFrame) <= 1)
                 {
                     mesh.enabled = false;
                 }

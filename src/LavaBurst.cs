@@ -18,7 +18,7 @@ public class LavaBurst : MonoBehaviour
         BeatDetector.OnBeat += BeatMusic;
     }
 
-    void OnDisable()
+    void OnDestroy()
     {
         BeatDetector.OnBeat -= BeatMusic;
     }

@@ -186,11 +186,12 @@ public class MusicManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the clip of the first entry whose type matches, and logs an error when none does.
+    /// Returns the clip of the first entry whose type matches; when none does, logs an error and
+    /// returns null.
     /// </summary>
     public static AudioClip GetSFX(SfxType type)
     {
-        AudioClip audioClip = new AudioClip();
+        AudioClip audioClip = null;
 
         foreach (SFX sfx in Instance.sfxs)
         {

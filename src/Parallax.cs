@@ -62,7 +62,7 @@ public class Parallax : MonoBehaviour
     }
 
     void LevelManager_Restart() {
-        thisTransform.position = new Vector3(LevelManager.GetCameraPosition().x, StartPosition.y, StartPosition.z);
+        thisTransform.position = new Vector3(LevelManager.GetCameraPosition().x + StartPosition.x, StartPosition.y, StartPosition.z);
         if(!OnlyOffset)
         {
             RestorePositions();

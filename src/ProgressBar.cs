@@ -70,7 +70,7 @@ public class ProgressBar : MonoBehaviour
 
         // The end point is the finish collider's left edge. With start at 0, finish at 210 and
         // width 20, x 100 gives 50%.
-        progress = PlayerTransform.position.x / (FinishPointTransform.position.x - FinishPointSizeX / 2 - StartPointTransform.position.x) * 100;
+        progress = (PlayerTransform.position.x - StartPointTransform.position.x) / (FinishPointTransform.position.x - FinishPointSizeX / 2 - StartPointTransform.position.x) * 100;
         if (progress > 0)
         {
             // Text is capped at 100%, but the clip width is not, so the bar can be set past 1

@@ -53,7 +53,7 @@ public class SmokeMachinesEffect : MonoBehaviour
         }
     }
 
-    void OnDisable()
+    void OnDestroy()
     {
         BeatDetector.OnBeat -= BeatDetector_OnBeat;
     }

@@ -77,9 +77,9 @@ public class StartFromLastCheckpoint : MonoBehaviour
 		GameObject[] checkpoints = GameObject.FindGameObjectsWithTag ("Checkpoint");
 
 		Vector3 closestPos = new Vector3 (-100, 0, 0);
-		// Converts the saved percentage into an x distance along the start-to-finish span; for
-		// example start 0, finish 200 and 40% progress give x = 80.
-		float progressX = (finish.transform.position.x - player.transform.position.x) * (progress / 100);
+		// Converts the saved percentage into an x position along the start-to-finish span; for
+		// example start 10, finish 210 and 40% progress give x = 90.
+		float progressX = player.transform.position.x + (finish.transform.position.x - player.transform.position.x) * (progress / 100);
 		
 		// Keeps the checkpoint with the largest x not beyond progressX; with none qualifying
 		// closestPos stays at x = -100.
@@ -122,7 +122,7 @@ public class StartFromLastCheckpoint : MonoBehaviour
 		GameObject finish = GameObject.FindWithTag ("Finish");
 
 		Vector3 closestPos = new Vector3 (-100, 0, 0);
-		float progressX = (finish.transform.position.x - player.transform.position.x) * (progress / 100);
+		float progressX = player.transform.position.x + (finish.transform.position.x - player.transform.position.x) * (progress / 100);
 		bool exist = false;
 
 		foreach (GameObject checkpoint in checkpoints) {

@@ -15,7 +15,7 @@ public class TileMapLighing : MonoBehaviour
         tileMapMaterial.color = new Color(1, 1, 1, Mathf.Clamp(obj / 2, 0, 0.75f));
     }
 
-    void OnDisable()
+    void OnDestroy()
     {
         BeatDetector.OnBeat -= BeatDetector_OnBeat;
     }

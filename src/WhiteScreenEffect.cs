@@ -25,7 +25,7 @@ public class WhiteScreenEffect : MonoBehaviour
         }
     }
 
-    void OnDisable()
+    void OnDestroy()
     {
         BeatDetector.OnBeat -= BeatDetector_OnBeat;
     }

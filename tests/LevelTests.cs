@@ -37,11 +37,16 @@ namespace Tests
 
 		static bool Unlocked(string achievement) { return SA_Singleton<GooglePlayManager>.Instance.Achievements.Any(a => a.Id == "achievement_" + achievement); }
 
-		/// <summary>The menu with these saved coins, a tap on the level's button and the load.</summary>
-		static void OpenLevel(int number, int coins = 0)
+		/// <summary>The menu with these saved coins, a tap on the level's button and the load; shift moves the whole level along x.</summary>
+		static void OpenLevel(int number, int coins = 0, float shift = 0)
 		{
 			PlayerPrefsSerializer.Save("Coins", coins);
 			StartGame();
+			Transform level = ((GameObject)Resources.Load("Levels/Hell/" + number)).transform;
+			for (int i = 0; i < level.childCount; i++)
+			{
+				level.GetChild(i).position += new Vector3(shift, 0, 0);
+			}
 			Click(number.ToString());
 			EngineHost.Run(2);
 		}
@@ -332,11 +337,14 @@ namespace Tests
 			NoErrors();
 		}
 
-		[Fact]
-		public void J10_ResumeFromTheLastCheckpointForTwiceItsCost()
+		/// <summary>Also with the level moved 10 along, so its start is not at x 0.</summary>
+		[Theory]
+		[InlineData(0)]
+		[InlineData(10)]
+		public void J10_ResumeFromTheLastCheckpointForTwiceItsCost(float shift)
 		{
 			PlayerPrefsSerializer.Save("Level1Progress", 50f);
-			OpenLevel(1, 500);
+			OpenLevel(1, 500, shift);
 			Assert.True(Shown("LastCheckpointWindow"));
 			// Twice the cost at 50%: 2 * 80.
 			Assert.Equal("160", Text("CheckpointCostText"));
@@ -344,7 +352,7 @@ namespace Tests
 
 			Click("CheckpointYesButton");
 			Assert.Equal(340, PlayerPrefsSerializer.Load<int>("Coins"));
-			Assert.Equal(new Vector3(26, 1.2f, 0), Player.transform.position);
+			Assert.Equal(new Vector3(26 + shift, 1.2f, 0), Player.transform.position);
 			EngineHost.Run(1);
 			Assert.False(Shown("LastCheckpointWindow"));
 			Assert.True(Waiting);
@@ -352,7 +360,7 @@ namespace Tests
 			EngineHost.Tap();
 			EngineHost.Run(0.5f);
 			Assert.True(Player.IsGame);
-			Assert.InRange(X, 30, 33);
+			Assert.InRange(X, 30 + shift, 33 + shift);
 			NoErrors();
 		}
 
@@ -432,6 +440,13 @@ namespace Tests
 			RunTo(72);
 			Assert.InRange(Y, 6.5f, 7.5f);
 			Assert.Equal(4f, saw.position.y);
+			// 17 units away the saw takes the phase it would have after 17 / 12 s at speed 4: on its
+			// way down, about 0.8 below the top.
+			while (saw.position.y == 4f)
+			{
+				EngineHost.Step();
+			}
+			Assert.InRange(saw.position.y, 3.1f, 3.25f);
 
 			RunTo(76);
 			Assert.Equal(5f, Player.Gravity);
@@ -442,7 +457,7 @@ namespace Tests
 			Assert.InRange(saw.position.y, 1.6f, 3.9f);
 
 			RunTo(95);
-			Assert.InRange(X, 87, 90);
+			Assert.InRange(X, 89, 91);
 			Assert.True(Unlocked("saws"));
 			Assert.True(layer.position.x > layerX + 5);
 			Assert.NotEqual(lavaX, lava.GetChild(0).position.x);
@@ -504,7 +519,9 @@ namespace Tests
 				ParticleSystem dust = Find("BeatParticles").GetComponent<ParticleSystem>();
 				ParticleSystem[] smoke = Find("SmokeMachines").GetComponentsInChildren<ParticleSystem>();
 				Transform coin = ((Coin[])UnityEngine.Object.FindObjectsOfType(typeof(Coin))).OrderBy(c => c.transform.position.x).Last().transform;
+				MeshRenderer[] top = Find("Band15").GetComponentsInChildren<MeshRenderer>();
 				int litInSilence = bars.Count(b => b.enabled), lit = 0;
+				bool topDark = false;
 				Assert.Equal(0f, white.color.a);
 				Assert.DoesNotContain(smoke, s => s.isPlaying);
 
@@ -520,6 +537,7 @@ namespace Tests
 					Assert.Equal(Color.Lerp(level.StartColor, level.EndColor, beat), backdrop.color);
 					flash = Math.Max(flash, beat > 0.8f ? white.color.a : 0);
 					lit = Math.Max(lit, bars.Count(b => b.enabled));
+					topDark |= top.All(b => !b.enabled);
 					Assert.Equal(dust.maxParticles, dust.GetParticles(particles));
 					if (beat > 1.5f)
 					{
@@ -532,6 +550,8 @@ namespace Tests
 				}
 				Assert.InRange(flash, 0.001f, 0.05f);
 				Assert.True(lit > litInSilence);
+				// The top band follows the spectrum too: the quiet highs leave it dark.
+				Assert.True(topDark);
 				Assert.True(strongSize > weakSize);
 				Assert.Contains(smoke, s => s.isPlaying);
 

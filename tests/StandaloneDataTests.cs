@@ -79,6 +79,21 @@ namespace Tests
 			Assert.NotSame(source, changed);
 			Assert.Equal(new[] { blue, Color.clear, Color.green, yellow }, Enumerable.Range(0, 4).Select(x => changed.GetPixel(x, 0)));
 			Assert.Equal(pixels, Enumerable.Range(0, 4).Select(x => source.GetPixel(x, 0)));
+
+			// The tile map preview recolours on every frame and destroys the copy before.
+			ChangeColors preview = new GameObject("Tiles").AddComponent<ChangeColors>();
+			preview.tileMapMaterial = new Material();
+			preview.backgroundMaterial = new Material();
+			preview.tileMapTexture = source;
+			preview.tileMapColors = colors;
+			preview.changeBackgroundColor = false;
+			preview.EditorPreviewTilemap = true;
+			EngineHost.Step();
+			Texture first = preview.tileMapMaterial.GetTexture("_MainTex");
+			EngineHost.Step();
+			Assert.False(first);
+			Assert.Equal(blue, ((Texture2D)preview.tileMapMaterial.GetTexture("_MainTex")).GetPixel(0, 0));
+			NoErrors();
 		}
 
 		[Fact]

@@ -17,10 +17,7 @@ namespace UnityEngine
 		int channelCount = 1;
 		int sampleRate = 44100;
 
-		/// <summary>
-		/// An empty clip (no samples), as MusicManager.GetSFX makes for a missing sound.
-		/// </summary>
-		public AudioClip()
+		AudioClip()
 		{
 		}
 
