@@ -13,6 +13,7 @@ public class FinishWindow : MonoBehaviour {
     public GameObject SharingButton, NextButton;
 
     private int StarCount;
+    private int AttemptCount;
 
     void OnEnable()
     {
@@ -70,7 +71,8 @@ public class FinishWindow : MonoBehaviour {
         #endregion
 
         // Attempts are reset only after ProcessStars, the achievements and the attempt label have
-        // used them.
+        // used them; ExitToMenu reports the count kept here.
+        AttemptCount = temporarySaver.attempt;
         GameGUIManager.instance.temporarySaver.attempt = 0;
 
         NativePlugin.Instance.ShowRateMe(new RateApplicationData());
@@ -212,7 +214,7 @@ public class FinishWindow : MonoBehaviour {
         AdsManager.ShowInterstitialAds(AdsTag.after_finish_level);
         GameGUIManager.instance.LoadingScreen.SetActive(true);
         StartCoroutine(LoadLevel("Menu"));
-        Analytics.FinishPopupReturnToMenu(int.Parse(GameObject.FindWithTag("TileMap").name), temporarySaver.attempt);
+        Analytics.FinishPopupReturnToMenu(int.Parse(GameObject.FindWithTag("TileMap").name), AttemptCount);
         temporarySaver.CurrentCoins = 0;
     }
 		
@@ -229,9 +231,6 @@ public class FinishWindow : MonoBehaviour {
         GameGUIManager.instance.LoadingScreen.SetActive(true);
         GameGUIManager.instance.DarkBackground.SetActive(true);
         Panel.transform.localScale = new Vector3(0.75f, 0.75f, 0.75f);
-        // Once the window is inactive it cannot run coroutines or Invoke, so the Invoke and scene
-        // loads below depend on the object being reactivated or on MusicManager.
-        gameObject.SetActive(false);
         DisableAllCollider();
         GameGUIManager.HideDarkBackground();
         GameGUIManager.TransitionEffect(true);
@@ -248,6 +247,9 @@ public class FinishWindow : MonoBehaviour {
         }
         else
             MusicManager.Instance.StartCoroutine(LoadLevel("Menu"));
+        // An inactive window cannot start coroutines or Invoke, so it is turned off only after the
+        // Invoke above; the scene loads run on MusicManager.
+        gameObject.SetActive(false);
     }
 
     public void NextLevel()

@@ -99,7 +99,8 @@ public class GameGUIManager : MonoBehaviour
     {
         // Never stacks the pause window over a finish or game-over window, such as when focus is
         // lost after the run has ended.
-        if (instance.FinishWindow.activeSelf || instance.GameOverWindow.activeSelf || instance.GameOverWindow_wo_ads.activeSelf)
+        if (instance.FinishWindow.activeSelf || (instance.GameOverWindow && instance.GameOverWindow.activeSelf)
+            || (instance.GameOverWindow_wo_ads && instance.GameOverWindow_wo_ads.activeSelf))
             return;
         ShowWindow(PauseWindow);
         ShowDarkBackground();
@@ -154,7 +155,7 @@ public class GameGUIManager : MonoBehaviour
 
     void RestoreTransition()
     {
-        Transition.transform.position = new Vector3(-130, Transition.transform.position.y, Transition.transform.position.z);
+        Transition.transform.localPosition = new Vector3(-130, Transition.transform.localPosition.y, Transition.transform.localPosition.z);
     }
 
     public static void ShowDarkBackground()
@@ -178,7 +179,12 @@ public class GameGUIManager : MonoBehaviour
             Destroy(component);
         }
 
-        iTween.ColorTo(instance.DarkBackground.gameObject, iTween.Hash("a", 0f, "time", 0.6f, "oncomletetarget", instance, "oncomplete", "HideDarkBackground_internal"));
+        iTween.ColorTo(instance.DarkBackground.gameObject, iTween.Hash("a", 0f, "time", 0.6f, "oncompletetarget", instance.gameObject, "oncomplete", "HideDarkBackground_internal"));
+    }
+
+    void HideDarkBackground_internal()
+    {
+        DarkBackground.SetActive(false);
     }
 
     public static void ShowWindow(GameObject window, GameObject oldWindow = null)

@@ -273,6 +273,8 @@ namespace Tests
 		public void J09_PauseFreezesTheRunAndResumeRestoresIt()
 		{
 			OpenLevel(1);
+			// A scene may leave one game-over window variant unassigned.
+			GameGUIManager.instance.GameOverWindow_wo_ads = null;
 			EngineHost.Tap();
 			EngineHost.Run(1);
 			EngineHost.Tap();
@@ -326,6 +328,8 @@ namespace Tests
 			EngineHost.Run(1);
 			Assert.False(Player.IsGame);
 			Assert.Equal(0f, X);
+			// The dark background is gone once its 0.6 s fade ends.
+			Assert.False(Shown("DarkBackground"));
 
 			EngineHost.Tap();
 			Assert.True(Player.IsGame);

@@ -384,9 +384,16 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
+		/// <summary>
+		/// Like the engine, an object that is inactive when Invoke is called never runs it; one already
+		/// pending still runs after the object is turned off.
+		/// </summary>
 		public void Invoke(string methodName, float time)
 		{
-			Engine.ScheduleInvoke(this, methodName, time);
+			if (gameObject.activeInHierarchy)
+			{
+				Engine.ScheduleInvoke(this, methodName, time);
+			}
 		}
 
 		public void CancelInvoke()
