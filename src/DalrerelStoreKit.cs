@@ -41,7 +41,7 @@ public class DalrerelStoreKit : MonoBehaviour
 
 			DalrerelStoreKit storeKit = (DalrerelStoreKit)FindObjectOfType(typeof(DalrerelStoreKit));
 			if (storeKit == null) {
-				var storeKitObject = Instantiate (new GameObject ());
+				var storeKitObject = new GameObject ();
 				storeKitObject.name = ObjectName;
 				storeKitObject.isStatic = true;
 				storeKitObject.AddComponent<DalrerelStoreKit>();
@@ -117,7 +117,7 @@ public class DalrerelStoreKit : MonoBehaviour
 			ProductIAP item = new ProductIAP(jitem);
 			productList[i] = item;
 		}
-		var callback = (LoadProducsResponseCallback)requests[guid];
+		var callback = requests.ContainsKey(guid) ? (LoadProducsResponseCallback)requests[guid] : null;
 		requests.Remove(guid);
 
 		
@@ -187,7 +187,7 @@ public class DalrerelStoreKit : MonoBehaviour
 		var success = json.GetField("success").b;
 		var productIdentifier = json.GetField ("productIdentifier").str;
 		
-		var callback = (BuyProductResponseCallback)requests[guid];
+		var callback = requests.ContainsKey(guid) ? (BuyProductResponseCallback)requests[guid] : null;
 		requests.Remove(guid);
 		
 		if(callback != null)
@@ -244,7 +244,7 @@ public class DalrerelStoreKit : MonoBehaviour
 		for (int i = 0; i < products.list.Count; i++) {
 			productList[i] = products.list[i].str;
 		}
-		var callback = (RestoreProducsResponseCallback)requests[guid];
+		var callback = requests.ContainsKey(guid) ? (RestoreProducsResponseCallback)requests[guid] : null;
 		requests.Remove(guid);
 
 		

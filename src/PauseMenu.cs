@@ -82,9 +82,9 @@ public class PauseMenu : MonoBehaviour
 			obj.GetComponent<tk2dButton>().UnPressButton();
 		}
 
-		// If the start prompt is showing, the run had not begun, so motion stays frozen and the
-		// prompt starts it instead.
-		if (!meshRenderStartText.enabled)
+		// Only a run that PauseGame froze is restored; if the start prompt is showing, the run had
+		// not begun, so motion stays frozen and the prompt starts it instead.
+		if (IsGame && !meshRenderStartText.enabled)
 		{
 			playerController.Speed = Speed;
 			playerController.rigidbody2DComp.gravityScale = Gravity;
