@@ -249,7 +249,7 @@ public class CustomizationGUI : MonoBehaviour
         PlayerPrefsSerializer.Save(name + "_" + tmp_index, true);
         if (Instance != null)
         {
-            Analytics.CharacterUnlock(name + "_" + tmp_index);
+            Analytics.CharacterUnlock(name + "_" + Instance.transform.GetChild(0).GetChild(2).GetChild(index).gameObject.name);
         }
 
         UnlockingCharacters.CheckAchievements();
