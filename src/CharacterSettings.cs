@@ -97,7 +97,7 @@ public class CharacterSettings : MonoBehaviour
 		CharacterPart part = this.currentCharacterParts.GetCharacterPartByName (this.currentCharacterParts.customs[currentIndex].hair.ToString ());
 		if (part.fx == null)
 			return;
-		fx = GameObject.Instantiate(part.fx) as GameObject;
+		fx = GameObject.Instantiate(part.fx);
 		fx.transform.SetParent(anchor);
 		fx.transform.localPosition = new Vector3(0, 0, 0.3f);
 		fx.transform.localScale = Vector3.one;

@@ -39,7 +39,7 @@ public class CustomizationGUI : MonoBehaviour
     /// </summary>
     public void ClickButtonForAppleTV()
     {
-        if(this.buyButton.activeSelf == true)
+        if(buyButton.activeSelf)
         {
             buyButton.GetComponent<tk2dUIItem>().SimulateClick();
         }

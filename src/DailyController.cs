@@ -29,7 +29,7 @@ public class DailyController : MonoBehaviour
 	void Start()
 	{
 		// The time request waits one frame's delta time, not a fixed interval.
-		base.Invoke("GetTimeNTP", Time.deltaTime);
+		Invoke("GetTimeNTP", Time.deltaTime);
 		// The badge shows when the flag is set or has never been saved, so a first launch shows
 		// it.
 		if (PlayerPrefsSerializer.Load<bool>("HasNewDailyQuests") || !PlayerPrefs.HasKey("HasNewDailyQuests"))

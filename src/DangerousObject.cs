@@ -70,7 +70,7 @@ public class DangerousObject : MonoBehaviour
 
     // Even k means the hazard is on a downward pass, odd k on an upward one. Example:
     // slideEndPoint 4, t 9 gives k 2, so newY = startY - 1.
-    int k = (int)((t) / slideEndPoint);
+    int k = (int)(t / slideEndPoint);
     if (k % 2 != 0)
     {
       newY = startY - slideEndPoint + t % slideEndPoint;

@@ -163,12 +163,12 @@ public class GameGUIManager : MonoBehaviour
         // A colour tween still running would fight the new fade, so it is removed before starting
         // another.
         iTween component = instance.DarkBackground.gameObject.GetComponent<iTween>();
-        if ((component != null) && (component.type == "color"))
+        if (component != null && component.type == "color")
         {
             Destroy(component);
         }
         instance.DarkBackground.gameObject.SetActive(true);
-        iTween.ColorTo(instance.DarkBackground.gameObject, iTween.Hash(new object[] { "a", (float)0.65f, "time", (float)0.6f }));
+        iTween.ColorTo(instance.DarkBackground.gameObject, iTween.Hash("a", 0.65f, "time", 0.6f));
     }
 
     public static void HideDarkBackground()

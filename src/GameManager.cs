@@ -104,7 +104,7 @@ public class GameManager : MonoBehaviour
 
   public static IAchievement GetAchievementFromGC(string id)
   {
-    if ((instance.achievements_GC != null) && (instance.achievements_GC.Length > 0))
+    if (instance.achievements_GC != null && instance.achievements_GC.Length > 0)
     {
       for (int i = 0; i < instance.achievements_GC.Length; i++)
       {

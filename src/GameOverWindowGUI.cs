@@ -202,7 +202,7 @@ public class GameOverWindowGUI : MonoBehaviour
     {
         // A null obj marks a restore paid for by a rewarded video: no coins are charged and no
         // interstitial is shown.
-        bool isAfterVideo = obj == null ? true : false;
+        bool isAfterVideo = obj == null;
 
         newRecordText.SetActive(false);
 

@@ -497,16 +497,16 @@ public enum Zones
 }
 
 /// <summary>
-/// Each flag is a single bit (1&lt;&lt;24, 1&lt;&lt;25, 1&lt;&lt;26), so flags combine with |. For
-/// example, FlipX|Rot90 is 83886080, and None is 0 with no bit set.
+/// Each flag is a single bit, so flags combine with |. For example, FlipX|Rot90 is 83886080, and
+/// None is 0 with no bit set.
 /// </summary>
 [System.Flags]
 public enum tk2dTileFlags
 {
 	None = 0,
-	FlipX = 16777216,
-	FlipY = 33554432,
-	Rot90 = 67108864
+	FlipX = 1 << 24,
+	FlipY = 1 << 25,
+	Rot90 = 1 << 26
 }
 
 public enum toastLength

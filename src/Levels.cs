@@ -50,7 +50,7 @@ public class Levels : MonoBehaviour {
             {
                 // Scrolls the map so the focused icon sits near the view: local y 4 gives (-4 +
                 // 2.3) * 0.5 = -0.85.
-                FocusDestination = (((item.transform.localPosition.y * -1f) + 2.3f) * 0.5f);
+                FocusDestination = (-item.transform.localPosition.y + 2.3f) * 0.5f;
                 IsFocus = true;
                 Focus();
             }

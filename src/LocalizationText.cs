@@ -113,9 +113,7 @@ public class LocalizationText
             if (x.LocalName == "TextKey")
             {
                 string key = x.Attributes.GetNamedItem("name").Value;
-                string value = string.Empty;
-
-                value = x.ChildNodes.Item(0).InnerText;
+                string value = x.ChildNodes.Item(0).InnerText;
 
                 _content.Add(key.ToLower(), value);
             }

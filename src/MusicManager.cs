@@ -98,7 +98,7 @@ public class MusicManager : MonoBehaviour
     /// </summary>
     public static void MuteMusic(bool value)
     {
-        bool musicOn = PlayerPrefs.GetInt("Music", 1) == 1 ? true : false;
+        bool musicOn = PlayerPrefs.GetInt("Music", 1) == 1;
 
         if (value)
         {
@@ -191,20 +191,17 @@ public class MusicManager : MonoBehaviour
     /// </summary>
     public static AudioClip GetSFX(SfxType type)
     {
-        AudioClip audioClip = null;
-
         foreach (SFX sfx in Instance.sfxs)
         {
             if (sfx.type == type)
             {
-                audioClip = sfx.clip;
-                return audioClip;
+                return sfx.clip;
             }
         }
 
         Debug.LogError("SFX with type \"" + type + "\" not found");
 
-        return audioClip;
+        return null;
     }
     #endregion SFX
 
