@@ -5,7 +5,7 @@ public class AdditionalElements : MonoBehaviour {
 	public ElementType type;
 	public tk2dSprite ArrowSprite;
 
-	private bool Scale = false;
+	private bool IsShrinking = false;
 	private bool IsVisible = false;
 
 	void Start()
@@ -87,17 +87,17 @@ public class AdditionalElements : MonoBehaviour {
 		{
 			if (type == ElementType.GravityReverse)
 			{
-				if (!Scale)
+				if (!IsShrinking)
 				{
 					ArrowSprite.scale = Vector3.Lerp(ArrowSprite.scale, new Vector3(1.2f, 1.2f, 1.2f), Time.deltaTime* 5);
 					// Arrow grows toward 1.2 until past 1.15, then shrinks toward 0.8 until below
 					// 0.85, giving a continuous pulse.
-					Scale |= ArrowSprite.scale.x > 1.15f;
+					IsShrinking |= ArrowSprite.scale.x > 1.15f;
 				}
 				else
 				{
 					ArrowSprite.scale = Vector3.Lerp(ArrowSprite.scale, new Vector3(0.8f, 0.8f, 0.8f), Time.deltaTime * 5);
-					Scale &= ArrowSprite.scale.x >= 0.85f;
+					IsShrinking &= ArrowSprite.scale.x >= 0.85f;
 				}
 			}
 		}

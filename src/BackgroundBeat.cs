@@ -22,9 +22,9 @@ public class BackgroundBeat : MonoBehaviour
 		sprite = GetComponent<tk2dSprite>();
 		if (GameObject.FindWithTag("TileMap")) 
 		{
-			LevelManager lgui = GameObject.FindWithTag("TileMap").GetComponent<LevelManager>();
-			StartColor = lgui.StartColor;
-			MaxColor = lgui.EndColor;
+			LevelManager levelManager = GameObject.FindWithTag("TileMap").GetComponent<LevelManager>();
+			StartColor = levelManager.StartColor;
+			MaxColor = levelManager.EndColor;
 		} 
 		else 
 		{

@@ -35,12 +35,12 @@ public class FinishWindow : MonoBehaviour {
 
         DailyQuest.IncreaseValue("dailyLevelsComplete");
 
-        CameraMovement Camera1 = LevelManager.GetCamera().transform.parent.GetComponent<CameraMovement>();
+        CameraMovement cameraMovement = LevelManager.GetCamera().transform.parent.GetComponent<CameraMovement>();
         // Stars and coins are saved here, before the window animates, so leaving early still keeps
         // the result.
-        ProcessStars(Camera1);
-        Camera1.coinsText.gameObject.SetActive(false);
-        Camera1.coinIcon.gameObject.SetActive(false);
+        ProcessStars(cameraMovement);
+        cameraMovement.coinsText.gameObject.SetActive(false);
+        cameraMovement.coinIcon.gameObject.SetActive(false);
         AnimateFinishWindow();
         LevelManager.GetPlayer().GetComponent<PlayerController>().Trace.SetActive(false);
         LevelManager.GetPlayer().transform.GetChild(0).gameObject.SetActive(false);
@@ -81,7 +81,7 @@ public class FinishWindow : MonoBehaviour {
 
     void AnimateFinishWindow()
     {
-        float a = 0.4f;
+        float starTime = 0.4f;
         // Fading only this object (includechildren false) keeps the panel's own scale and bounce
         // animations separate.
         iTween.ColorFrom(gameObject, iTween.Hash("a", 0, "time", 0.4f, "includechildren", false));
@@ -117,19 +117,19 @@ public class FinishWindow : MonoBehaviour {
         // Each star waits for the one before: delays and durations are 0.4, 0.8 and 1.2 s, so the
         // right star finishes at 2.4 s.
         iTween.ScaleTo(LeftStar, iTween.Hash("scale",Vector3.one,
-                                              "time",a,
-                                              "delay", a));
+                                              "time",starTime,
+                                              "delay", starTime));
 
-        a += 0.4f;
+        starTime += 0.4f;
         iTween.ScaleTo(CenterStar, iTween.Hash("scale", Vector3.one,
-                                          "time", a,
-                                          "delay", a));
-        a += 0.4f;
+                                          "time", starTime,
+                                          "delay", starTime));
+        starTime += 0.4f;
         // The oncomplete message is sent to this object by name, so ProcessEveryplay must exist on
         // a component here.
         iTween.ScaleTo(RightStar, iTween.Hash("scale", Vector3.one,
-                                          "time", a,
-                                          "delay", a,
+                                          "time", starTime,
+                                          "delay", starTime,
                                             "oncompletetarget",gameObject,
                                           "oncomplete", "ProcessEveryplay"
                                             ));
@@ -146,7 +146,7 @@ public class FinishWindow : MonoBehaviour {
         RestartButton.GetComponent<BoxCollider2D>().enabled = false;
     }
 
-    void ProcessStars(CameraMovement Camera)
+    void ProcessStars(CameraMovement cameraMovement)
     {
         // Stars come from attempts: up to 5 gives 3, 6 to 10 gives 2, more gives 1. For example 7
         // attempts gives 2 stars.

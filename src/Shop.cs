@@ -38,12 +38,12 @@ public class Shop : MonoBehaviour
 				_instance = FindObjectOfType(typeof(Shop)) as Shop;
 				if (_instance == null)
 				{
-					GameObject gameObject = Instantiate(Resources.Load("General/Shop", typeof(GameObject))) as GameObject;
-					_instance = gameObject.GetComponent <Shop>();
+					GameObject shopObject = Instantiate(Resources.Load("General/Shop", typeof(GameObject))) as GameObject;
+					_instance = shopObject.GetComponent <Shop>();
                     // Outside the menu the backdrop renderer is hidden; only the window content
                     // shows over gameplay.
                     if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "Menu")
-                        gameObject.GetComponent<MeshRenderer>().enabled = false;
+                        shopObject.GetComponent<MeshRenderer>().enabled = false;
 				}
 			}
 			
