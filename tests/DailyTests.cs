@@ -9,8 +9,8 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Issue 5: the daily bonus asked of the time server stand-in at menu start, and the daily
-	/// quests counted while playing and shown in the menu.
+	/// The daily bonus asked of the time server stand-in at menu start, and the daily quests
+	/// counted while playing and shown in the menu.
 	/// </summary>
 	public class DailyTests : Host
 	{

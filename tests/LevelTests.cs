@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Issue 4's jobs, played from the menu: run a level, die, checkpoints, finish, pause, resume
+	/// The level's jobs, played from the menu: run a level, die, checkpoints, finish, pause, resume
 	/// from the last checkpoint, the level elements, the beat visuals and the example's start.
 	/// Level 1: start x 0, coins at 5-7 and 30-32, checkpoint at 25, thorn at 40, finish at 60.
 	/// </summary>
